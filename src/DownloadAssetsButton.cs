@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DownloadAssetsButton : MonoBehaviour {
+    void OnClick()
+    {
+        DownloadNewAssets.Download();
+    }
+}
