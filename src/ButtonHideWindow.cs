@@ -1,3 +1,4 @@
+using ME;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using Loom;
+using ME;
 using UnityEngine;
 
 public class ButtonRestoreProgress : MonoBehaviour

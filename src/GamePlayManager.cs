@@ -152,13 +152,13 @@ public class GamePlayManager : MonoBehaviour {
 		blinking=true;
 	}
 	/// <summary>
-	/// Returns the race's status unchanged when a revive is refused; only on Ok does it restore
+	/// Returns the race's status unchanged when a revive is refused; only on Success does it restore
 	/// sound, position, camera and time scale.
 	/// </summary>
 	public ReviveStatus ReviveCar(ReviveReason reason)
 	{
 		ReviveStatus revStatus = currentRace.Revive(reason);
-		if(revStatus!=ReviveStatus.Ok)
+		if(revStatus!=ReviveStatus.Success)
 			return revStatus;
 		
 		MasterAudio.FadeBusToVolume("DriveSounds",1,0.2f);

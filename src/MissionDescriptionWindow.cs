@@ -22,14 +22,14 @@ public class MissionDescriptionWindow : MonoBehaviour
 		missionLabel.text = Localization.Get(race.missionType.ToString());
         
 		// missionType is a flag set; distance and time each show only when their bit is set.
-		if ((race.missionType & PickRaceMode.MissionType.DISTANCE) > 0)
+		if ((race.missionType & Constants.MissionType.Distance) > 0)
 		{
 			distanceLabel.text = string.Format(Localization.Get("DistanceStatKey"), race.kilometers.ToString("F2"));   
 		} else {
             distanceLabel.gameObject.SetActive (false);
 		}
 
-		if ((race.missionType & PickRaceMode.MissionType.TIME) > 0)
+		if ((race.missionType & Constants.MissionType.Time) > 0)
 		{
             //minutes
             int temp = (int)race.time;

@@ -29,7 +29,7 @@ public class PauseFingerDown : MonoBehaviour {
 		
 		Race curRace = DataModel.RaceManager.CurrentRace;
 		// Pause toggles only during a race or while paused, never in menus.
-		if(curRace.Status!=RaceState.InGame && curRace.Status!=RaceState.Paused)return;
+		if(curRace.Status!=RaceState.Playing && curRace.Status!=RaceState.Paused)return;
 		
 		bool paused = PauseManager.togglePause();
 		if(paused){

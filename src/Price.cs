@@ -7,7 +7,9 @@ public enum PurchaseResult {
     NotEnoughGold,
     NotEnoughCash,
     WrongType,
-    Banned
+    Banned,
+    AlreadyInInventory,
+    LowLevel
 }
 
 

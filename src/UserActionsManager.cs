@@ -142,7 +142,7 @@ public class UserActionsManager : SaveableMonobehaviour
     }
 
     /// <summary>
-    /// Each race change resets every achievement. Day mission actions are first set back to Active
+    /// Each race change resets every achievement. Day mission actions are first set back to InProgress
     /// through the silent update, so they can change status again in the next race.
     /// </summary>
     private void Reset()
@@ -156,7 +156,7 @@ public class UserActionsManager : SaveableMonobehaviour
         {
             foreach (var action in Race.pickRaceMode.userAction)
             {
-                action.UpdateStatusSilent(UserActionStatus.Active);
+                action.UpdateStatusSilent(UserActionStatus.InProgress);
                 action.Reset();
             }
         }
