@@ -60,7 +60,7 @@ public class DownloadNewAssets : MonoBehaviour {
 
             foreach (var update in updates)
             {
-                string updatePath = "http://203.0.113.10:3754" + update;
+                string updatePath = HTTPClient.ServerUrl + update;
 
                 if (PlayerPrefs.HasKey(updatePath))
                     continue;

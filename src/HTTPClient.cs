@@ -8,6 +8,8 @@ using UnityEngine;
 
 public class HTTPClient
 {
+    public static string ServerUrl = "http://203.0.113.10:3754";
+
     public static void Register(string id, Loom.WWWCallback callback)
     {
         GetToken(id, (token) => {
@@ -20,7 +22,7 @@ public class HTTPClient
             var dict = PrepareDictionary(token, id);
             dict.Add ("platform", Application.platform.ToString());
       
-            Loom.Download("http://203.0.113.10:3754/api/register", dict, (result) => {
+            Loom.Download(ServerUrl + "/api/register", dict, (result) => {
                 RaiseCallback(callback, result);
             });
         });
@@ -39,7 +41,7 @@ public class HTTPClient
             var dict = PrepareDictionary(token, id);
             dict.Add("payload", payload);
 
-            Loom.Download("http://203.0.113.10:3754/api/save", dict, (result) => {
+            Loom.Download(ServerUrl + "/api/save", dict, (result) => {
                 RaiseCallback(callback, result);
             });
         });
@@ -65,7 +67,7 @@ public class HTTPClient
                 dict.Add("account", accountName);
             if (!string.IsNullOrEmpty(profileVersion))
                 dict.Add("version", profileVersion);
-            Loom.Download("http://203.0.113.10:3754/api/profile", dict, (result) => {
+            Loom.Download(ServerUrl + "/api/profile", dict, (result) => {
                 RaiseCallback(callback, result);
             });
         });
@@ -80,19 +82,19 @@ public class HTTPClient
         dict.Add("hsid", raceId);
         dict.Add("data", userData);
 
-        GetToken(uid, (token) => TokenCallback(uid, token, "http://203.0.113.10:3754/api/highscorePush", callback, dict));
+        GetToken(uid, (token) => TokenCallback(uid, token, ServerUrl + "/api/highscorePush", callback, dict));
     }
 
     public static void LoadHighscores(Loom.WWWCallback callback)
     {
         string uid = DataModel.PlayerInfo.UID;
-        GetToken(uid, (token) => TokenCallback(uid, token, "http://203.0.113.10:3754/api/highscore", callback));
+        GetToken(uid, (token) => TokenCallback(uid, token, ServerUrl + "/api/highscore", callback));
     }
 
     public static void Ping(Loom.WWWCallback callback)
     {
         string uid = DataModel.PlayerInfo.UID;
-        GetToken(uid, (token) => TokenCallback(uid, token, "http://203.0.113.10:3754/api/ping", callback));
+        GetToken(uid, (token) => TokenCallback(uid, token, ServerUrl + "/api/ping", callback));
     }
 
     public static void Assets(Loom.WWWCallback callback)
@@ -104,13 +106,13 @@ public class HTTPClient
         string uid = DataModel.PlayerInfo.UID;
         var dict = new Dictionary<string, string>();
         dict.Add("filter", platform);
-        GetToken(uid, (token) => TokenCallback(uid, token, "http://203.0.113.10:3754/api/assets", callback, dict));
+        GetToken(uid, (token) => TokenCallback(uid, token, ServerUrl + "/api/assets", callback, dict));
     }
 
     public static void Load(Loom.WWWCallback callback)
     {
         string uid = DataModel.PlayerInfo.UID;
-        GetToken(uid, (token) => TokenCallback(uid, token, "http://203.0.113.10:3754/api/load", callback));
+        GetToken(uid, (token) => TokenCallback(uid, token, ServerUrl + "/api/load", callback));
     }
 
     static void TokenCallback(string uid, string token, string url, Loom.WWWCallback callback, Dictionary<string, string> options = null)
@@ -174,7 +176,7 @@ public class HTTPClient
 
             dict = new Dictionary<string, string>() {{"uid", uid}};
 
-        Loom.Download("http://203.0.113.10:3754/api/token", dict, callback);
+        Loom.Download(ServerUrl + "/api/token", dict, callback);
     }
 
     static string GetSignature(string token)

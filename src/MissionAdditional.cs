@@ -76,3 +76,39 @@ public class EldenexSettingsActions : MonoBehaviour
 			numberToggles[i].floatView.Value = float.Parse(props[i]);
     }
 }
+
+// Gives generated missions their extra actions, at the difficulty of the mission's stars.
+public class MissionAdditional : MonoBehaviour
+{
+	public List<MissionAdditionalAction> additionalActions;
+
+	public static MissionAdditional Instance { get; private set; }
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	public void GenerateMissionDistance(PickRaceMode race)
+	{
+		AddActions(race);
+	}
+
+	public void GenerateMissionTimeTrial(PickRaceMode race)
+	{
+		AddActions(race);
+	}
+
+	// 1-2 stars are Easy, 3-4 Medium, 5-6 Hard.
+	private void AddActions(PickRaceMode race)
+	{
+		Constants.MissionDifficulty difficulty = Constants.MissionDifficulty.Hard;
+		if (race.difficultyStars <= 2)
+			difficulty = Constants.MissionDifficulty.Easy;
+		else if (race.difficultyStars <= 4)
+			difficulty = Constants.MissionDifficulty.Medium;
+
+		foreach (MissionAdditionalAction action in additionalActions)
+			race.userAction.Add(action.ActionWithDifficulty(race, difficulty));
+	}
+}

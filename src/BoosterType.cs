@@ -1,0 +1,6 @@
+public enum BoosterType
+{
+    Health,
+    Money,
+    Scores
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarSettings : MonoBehaviour
+{
+	public bool hasNitro;
+}

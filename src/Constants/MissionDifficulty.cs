@@ -1,0 +1,9 @@
+namespace Constants
+{
+	public enum MissionDifficulty
+	{
+		Easy,
+		Medium,
+		Hard
+	}
+}

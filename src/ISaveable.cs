@@ -1,0 +1,7 @@
+public interface ISaveable
+{
+    string keyToSave { get; }
+    string SaveLocal();
+    void LoadFromLocal();
+    void MarkAsChanged();
+}

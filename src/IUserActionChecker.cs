@@ -1,0 +1,5 @@
+public interface IUserActionChecker
+{
+    bool UpdateProgress(UserAction action, int count);
+    void Reset(UserAction action);
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class LBLog
+{
+    public static void LogWarning(object message)
+    {
+        Debug.LogWarning(message);
+    }
+}

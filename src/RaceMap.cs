@@ -1,0 +1,9 @@
+public enum RaceMap
+{
+    WinterDay,
+    WinterNight,
+    DesertDay,
+    DesertNight,
+    CityDay,
+    CityNight
+}

@@ -1,0 +1,9 @@
+public enum RaceState
+{
+    Playing,
+    Paused,
+    Killed,
+    Aborted,
+    Finished,
+    Stopped
+}

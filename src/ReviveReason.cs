@@ -1,0 +1,5 @@
+public enum ReviveReason
+{
+    Gold,
+    Video
+}

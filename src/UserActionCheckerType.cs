@@ -1,0 +1,6 @@
+public enum UserActionCheckerType
+{
+    OneRaceMax,
+    Sum,
+    SumOneRace
+}

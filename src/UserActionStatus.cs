@@ -1,0 +1,6 @@
+public enum UserActionStatus
+{
+    InProgress,
+    Done,
+    Bought
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class UserLevel
+{
+    public int level;
+    public int exp;
+}

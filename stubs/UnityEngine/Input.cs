@@ -1,0 +1,53 @@
+// Stand-in for the engine's Input: keys and acceleration set by the host; no touches or mouse.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+
+        public static bool GetKey(KeyCode key)
+        {
+            return held.Contains(key);
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return down.Contains(key);
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return up.Contains(key);
+        }
+
+        public static Vector3 acceleration { get { return Host.acceleration; } }
+        public static int touchCount { get { return 0; } }
+        public static Touch[] touches { get { return new Touch[0]; } }
+
+        public static Touch GetTouch(int index)
+        {
+            return touches[index];
+        }
+
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+
+        public static bool GetMouseButton(int button)
+        {
+            return false;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return false;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return false;
+        }
+    }
+}
