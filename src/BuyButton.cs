@@ -36,7 +36,7 @@ public class BuyButton : MonoBehaviour
         bool own = inventory.IsInInventory(item);
         bool installed = inventory.IsInstalled(item);
         priceLabel.text = item.price.gold.ToString();
-        buyState.SetActive(!own);
+        buyState.SetActive(!own && !installed);
         installState.SetActive(own && !installed);
         installedState.SetActive(installed);
     }
@@ -67,6 +67,6 @@ public class BuyButton : MonoBehaviour
         inventory.MarkAsChanged();
 
         UpdateView();
-        scrollView.CenterScrollItemView().UpdateOwn();
+        scrollView.previousChosenObject.GetComponent<ScrollItemView>().UpdateOwn();
     }
 }

@@ -70,12 +70,6 @@ namespace UnityEngine
                     c.done = true;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.owner, this))
-                routine.done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Engine.coroutines)
@@ -133,6 +127,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
     }
 }

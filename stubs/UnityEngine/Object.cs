@@ -36,11 +36,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         public static Object Instantiate(Object original)
         {
             return Clone(original, false, Vector3.zero, Quaternion.identity);
@@ -106,7 +101,7 @@ namespace UnityEngine
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null)
             {
-                Object copy = (Object)original.MemberwiseClone();
+                Object copy = original is Material m ? new Material(m) : (Object)original.MemberwiseClone();
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -161,7 +156,7 @@ namespace UnityEngine
                 {
                     // Delegates and collections other than arrays and lists are not copied: the clone keeps its own.
                     object value = f.GetValue(src);
-                    if (!(value is Delegate) && !(value is IEnumerable && !(value is string) && !(value is IList)))
+                    if (value is Object || !(value is Delegate || value is IEnumerable && !(value is string) && !(value is IList)))
                         f.SetValue(dst, Remap(value, map));
                 }
             }

@@ -87,11 +87,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             Vector3 pos = position;
