@@ -1,0 +1,7 @@
+// The session's part for the effects jobs.
+public static class EffectsSession
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,38 @@
+// The host's part of a play session: the objects the engine's first scene and the default car
+// prefab would hold, built in code. Shared by the example and the tests.
+using System.IO;
+using UnityEngine;
+
+public static class GameHost
+{
+	// A fresh world on the PlayerPrefs folder given (a new temporary one when null).
+	public static void NewWorld(string dataPath = null)
+	{
+		Host.Reset();
+		Host.persistentDataPath = dataPath ?? Directory.CreateTempSubdirectory("game-").FullName;
+		RegisterDefaultCar();
+	}
+
+	public static void RegisterDefaultCar()
+	{
+		var car = new CarBuyableItem { id = "CarAstar", itemType = BuyableItemType.Car, maxSpeed = 60, acceleration = 5, brakes = 5, grip = 1, rank = 1 };
+		Host.RegisterResource("Garage/Car/CarAstar", CarPrefab(car));
+	}
+
+	public static GameObject CarPrefab(CarBuyableItem item)
+	{
+		var prefab = Host.NewPrefab(item.id);
+		prefab.AddComponent<CarBuyableItemView>().CarBuyableItem = item;
+		return prefab;
+	}
+
+	// The first scene's start object, as the engine creates it, and one frame for Start.
+	public static GameObject Boot()
+	{
+		var start = new GameObject("DataModel");
+		start.AddComponent<GarageManager>();
+		start.AddComponent<DataModel>();
+		Host.Frame();
+		return start;
+	}
+}
