@@ -1,7 +1,18 @@
 // The session's part for the start jobs.
+using System;
+using UnityEngine;
+
 public static class StartSession
 {
 	public static void Run()
 	{
+		StartScene.Register();
+		Loading.LoadScene("StartMenu");
+		Host.Frame();
+		PlayerView view = StartScene.PlayerView;
+		Console.WriteLine("Start menu: " + view.nameLabel.text + ", level " + view.levelLabel.text + ", " + view.goldLabel.text + " gold, "
+			+ view.carsLabel.text + " car(s); gold counter " + StartScene.MoneyObserver.goldLabel.text);
+		StartScene.FreeStuff.gameObject.SendMessage("OnClick");
+		Console.WriteLine("Watched a free video: gold counter " + StartScene.MoneyObserver.goldLabel.text);
 	}
 }

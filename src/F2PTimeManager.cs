@@ -41,6 +41,7 @@ public class F2PTimeManager : SaveableMonobehaviour, IF2PTimeManager {
             value = Mathf.Clamp(value, 0, Capasity);
             if (size == value) return;
             size = value;
+            SaveLocal();
             OnPickSizeChanged.CallCallback(this);
         }
     }
@@ -54,6 +55,7 @@ public class F2PTimeManager : SaveableMonobehaviour, IF2PTimeManager {
             // Any real change restamps the time, so spending a play also restarts the refill
             // timer.
             TimeStamp = DateTime.Now;
+            SaveLocal();
             OnPickChanged.CallCallback(this);
         }
     }
@@ -94,6 +96,10 @@ public class F2PTimeManager : SaveableMonobehaviour, IF2PTimeManager {
         var success = DateTime.TryParse(timeStamp, out lastChange);
         // An unreadable stamp counts as long ago, so the first tick below Size adds a pick.
         if (!success) lastChange = DateTime.MinValue;
+    }
+
+    private void Awake() {
+        LoadFromLocal();
     }
 
 	private void Start () {

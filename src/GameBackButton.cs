@@ -2,7 +2,7 @@ using ME;
 using UnityEngine;
 
 /// <summary>
-/// The back key during a race: Paused or Stopped acts as a press of the pause button, and Killed
+/// The back key during a race: Playing or Paused acts as a press of the pause button, and Killed
 /// calls HideAndShowFinishWindow(false). Any other state ignores the key.
 /// </summary>
 public class GameBackButton : MonoBehaviour
@@ -17,7 +17,7 @@ public class GameBackButton : MonoBehaviour
             return;
         }
         RaceState state = DataModel.RaceManager.CurrentRace.Status;
-        if (state == RaceState.Paused || state == RaceState.Stopped)
+        if (state == RaceState.Playing || state == RaceState.Paused)
         {
             this.backButton.OnFingerDown(null);
         }

@@ -44,6 +44,7 @@ public class MapPickElement : MonoBehaviour
     {
         meSprite.animation.Play("pickDown");
         ContainerWidget.animation.Play("pickDescUp");
+        deReregisterPoint();
     }
 
     /// <summary>

@@ -109,6 +109,12 @@ public class MissionAdditional : MonoBehaviour
 			difficulty = Constants.MissionDifficulty.Medium;
 
 		foreach (MissionAdditionalAction action in additionalActions)
-			race.userAction.Add(action.ActionWithDifficulty(race, difficulty));
+		{
+			UserAction userAction = action.ActionWithDifficulty(race, difficulty);
+			// A value set in the custom race settings (EldenexSettingsActions) replaces the drawn one.
+			if (action.nowValue > 0)
+				userAction.requirement = action.nowValue;
+			race.userAction.Add(userAction);
+		}
 	}
 }

@@ -80,7 +80,7 @@ public class PickRaceMode
         {
             race.kilometers = 15;
         }
-        // Element * 3 + 5 gives 23 km for 6 and 41 km for 12.
+        // A weighted index 0 to 12, times 3 plus 5, gives 5 to 41 km; 20 and 23 km weigh most.
         race.kilometers = new[] {6, 6, 6, 8, 10, 12, 12, 8, 8, 6, 6, 6, 6}.GetRandom()*3 + 5;
         // The float Range adds up to one extra kilometre, e.g. 23 to 24.
         race.kilometers = UnityEngine.Random.Range(race.kilometers, race.kilometers + 1);

@@ -30,6 +30,8 @@ public class StartRaceButton: MonoBehaviour {
     /// </summary>
     public static void StartRace() {
         DataModel.RaceManager.StartRace();
+        if (Constants.Default.RECORDREPLAY && Everyplay.IsSupported() && Everyplay.IsRecordingSupported())
+            Everyplay.StartRecording();
         Loading.LoadLast();
     }
 }

@@ -30,6 +30,7 @@ public class UserAction : ISerializable {
     public string descriptionKey;
     [SerializeField]
     private int progress = 0;
+    [SerializeField]
     UserActionStatus status;
 
     #region ISerializable implementation

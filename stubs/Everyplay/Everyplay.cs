@@ -1,4 +1,4 @@
-// Stand-in for the Everyplay replay SDK: a device that supports recording; it keeps the recording state and metadata, with no video.
+// Stand-in for the Everyplay replay SDK: a device that supports recording (unless the host sets recordingSupported false); it keeps the recording state and metadata, with no video.
 using System.Collections.Generic;
 
 public static class Everyplay
@@ -9,6 +9,7 @@ public static class Everyplay
     public static readonly Dictionary<string, object> metadata = new Dictionary<string, object>();
     public static bool hasRecording;
     public static int playedRecordings;
+    public static bool recordingSupported = true;
 
     public static bool IsSupported()
     {
@@ -17,7 +18,7 @@ public static class Everyplay
 
     public static bool IsRecordingSupported()
     {
-        return true;
+        return recordingSupported;
     }
 
     public static bool IsRecording()

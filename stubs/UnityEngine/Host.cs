@@ -10,6 +10,8 @@ namespace UnityEngine
         static string dataPath = Path.Combine(Path.GetTempPath(), "game-standin-data");
 
         public static Vector3 acceleration;
+        // The fingers on the screen this frame, as Input.touches reports them.
+        public static Touch[] touches = new Touch[0];
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static int screenWidth = 1280;
         public static int screenHeight = 720;
@@ -33,6 +35,7 @@ namespace UnityEngine
             Input.down.Clear();
             Input.up.Clear();
             acceleration = Vector3.zero;
+            touches = new Touch[0];
             Time.Reset();
             Application.loadedLevelName = "";
             OpenedUrls.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for the engine's Input: keys and acceleration set by the host; no touches or mouse.
+// Stand-in for the engine's Input: keys, touches and acceleration set by the host; no mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,8 +25,8 @@ namespace UnityEngine
         }
 
         public static Vector3 acceleration { get { return Host.acceleration; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
+        public static int touchCount { get { return Host.touches.Length; } }
+        public static Touch[] touches { get { return Host.touches; } }
 
         public static Touch GetTouch(int index)
         {

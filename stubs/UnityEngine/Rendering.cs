@@ -229,6 +229,7 @@ namespace UnityEngine
     {
         public float emissionRate { get; set; } = 10f;
         public bool isPlaying { get; private set; }
+        public float time { get; set; }
 
         public void Play()
         {
@@ -242,6 +243,7 @@ namespace UnityEngine
 
         public void Simulate(float t, bool withChildren = true, bool restart = true)
         {
+            time = restart ? t : time + t;
         }
     }
 
@@ -261,11 +263,19 @@ namespace UnityEngine
             }
         }
 
+        string playing;
+
         public bool Play(string animation)
         {
             _ = this[animation];
             isPlaying = true;
+            playing = animation;
             return true;
+        }
+
+        public bool IsPlaying(string name)
+        {
+            return isPlaying && playing == name;
         }
     }
 

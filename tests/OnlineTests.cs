@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Facebook.MiniJSON;
+using ME;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class OnlineTests : IDisposable
+{
+	readonly GameServer server;
+
+	public OnlineTests()
+	{
+		GameHost.NewWorld();
+		server = OnlineScene.StartServer();
+		Boot();
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+	}
+
+	static void Boot()
+	{
+		OnlineScene.RegisterWindows();
+		var bolt = GameHost.CarPrefab(new CarBuyableItem { id = "CarBolt", itemType = BuyableItemType.Car });
+		bolt.GetComponent<CarBuyableItemView>().label = "Bolt";
+		Host.RegisterResource("Garage/Car/CarBolt", bolt);
+		Host.RegisterScene("StartMenu", OnlineScene.AddMenu);
+		GameHost.Boot();
+	}
+
+	static T Shown<T>() where T : Component
+	{
+		var window = Windows.GetLastWindow();
+		return window == null ? null : window.GetComponentInChildren<T>();
+	}
+
+	[Fact]
+	public void RegistersOnceAndSendsTheProfile()
+	{
+		var player = DataModel.PlayerInfo;
+		player.PushToken = "push-1";
+		Assert.True(OnlineScene.WaitFor(() => player.IsProfileSent));
+		Assert.True(player.IsRegistered);
+		Assert.Contains(player.UID, server.Registered);
+		var profile = server.Profiles[player.UID];
+		Assert.Equal(new[] { "push-1", "Player", "1.0" }, new[] { profile["token"], profile["account"], profile["version"] });
+
+		server.AnswerErrors = true;
+		bool? again = null;
+		GameServerClient.Register(ok => again = ok);
+		Assert.True(again);
+	}
+
+	[Fact]
+	public void CloudSaveRestoresIntoAFreshPlayerState()
+	{
+		DataModel.PlayerInfo.Gold = 1234;
+		DataModel.Inventory.AddItem(Resources.Load<CarBuyableItemView>("Garage/Car/CarBolt").CarBuyableItem);
+		DataModel.RaceManager.bestStats[2].points = 321;
+		new GameObject().AddComponent<ButtonSaveCloud>().SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => !DataModel.dataModelChanged));
+
+		string path = Application.persistentDataPath;
+		PlayerPrefs.DeleteAll();
+		GameHost.NewWorld(path);
+		Boot();
+		Assert.Equal(500, (int)DataModel.PlayerInfo.Gold);
+		Application.LoadLevel("StartMenu");
+		Assert.True(OnlineScene.WaitFor(() => DataModel.RaceManager.bestStats.All(s => s.saved)));
+		var window = Windows.GetLastWindow();
+		window.GetComponentInChildren<ButtonRestoreProgress>().SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => window == null));
+
+		Assert.Equal(1234, (int)DataModel.PlayerInfo.Gold);
+		Assert.Equal(new[] { "CarAstar", "CarBolt" }, DataModel.Inventory.boughtCars.Select(c => c.id));
+		Assert.Equal(321f, (float)DataModel.RaceManager.bestStats[2].points);
+	}
+
+	[Fact]
+	public void NewBestIsPushedUnsavedOnesResentAtMenuStartAndTheListLoads()
+	{
+		Application.LoadLevel("Desert_DAY");
+		Race.raceCombos = DataModel.PlayerInfo.raceCombos.Clone();
+		Race.pickRaceMode = new PickRaceMode();
+		var race = DataModel.RaceManager.StartRace();
+		race.AddDistance(3);
+		DataModel.RaceManager.FinishRace();
+		var best = DataModel.RaceManager.BestResultForMap("Desert_DAY");
+		Assert.True(OnlineScene.WaitFor(() => best.saved));
+		Assert.Equal((int)(float)race.Points, server.Highscores["Desert_DAY"].highscore);
+
+		Application.LoadLevel("StartMenu");
+		Assert.True(OnlineScene.WaitFor(() => DataModel.RaceManager.bestStats.All(s => s.saved)));
+
+		List<object> list = null;
+		GameServerClient.LoadHighscores(r => list = (Json.Deserialize(r.value) as Dictionary<string, object>)["highscore"] as List<object>);
+		Assert.True(OnlineScene.WaitFor(() => list != null));
+		Assert.Equal(6, list.Count);
+	}
+
+	[Fact]
+	public void ServerRewardsAreGrantedAndShownOneByOne()
+	{
+		server.QueueGold(300);
+		server.QueueCar("CarBolt");
+		Application.LoadLevel("StartMenu");
+		Assert.True(OnlineScene.WaitFor(() => Shown<ButtonHideWindow>() != null && Object.FindObjectOfType<PingWindow>().label.text != ""));
+		Assert.Equal(800, (int)DataModel.PlayerInfo.Gold);
+		Assert.True(DataModel.Inventory.IsCarInInventory("CarBolt"));
+
+		var first = Object.FindObjectOfType<PingWindow>();
+		Assert.Equal("300", first.label.text);
+		Assert.True(first.moneySprite.activeSelf);
+		Shown<ButtonHideWindow>().SendMessage("OnClick");
+		Host.Frames(2);
+		var next = Object.FindObjectOfType<PingWindow>();
+		Assert.Equal("Bolt", next.label.text);
+		Assert.False(next.moneySprite.activeSelf);
+	}
+
+	[Fact]
+	public void NewAssetsAreOfferedDownloadedAndThenSkipped()
+	{
+		server.AddAsset("/assets/car_CarZonda.unity3d", new byte[] { 1 });
+		Host.RegisterResource("CarZonda", GameHost.CarPrefab(new CarBuyableItem { id = "CarZonda", itemType = BuyableItemType.Car }));
+		Application.LoadLevel("StartMenu");
+		var check = Object.FindObjectOfType<DownloadNewAssets>();
+		check.SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => Shown<DownloadAssetsButton>() != null));
+		Assert.Equal(new[] { HTTPClient.ServerUrl + "/assets/car_CarZonda.unity3d" }, DownloadNewAssets.assetsList);
+
+		Shown<DownloadAssetsButton>().SendMessage("OnClick");
+		CarBuyableItemView car = null;
+		Assert.True(OnlineScene.WaitFor(() => { GarageManager.Instance.GetCar("CarZonda", view => car = view); return car != null; }));
+
+		check.SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => Windows.GetLastWindow().name.StartsWith("NoUpdatesAreAvailable")));
+		Assert.Empty(DownloadNewAssets.assetsList);
+	}
+
+	[Fact]
+	public void ServerErrorOrDownFailsEachJobAndChangesNothing()
+	{
+		server.AnswerErrors = true;
+		Assert.Equal(7, FailedJobs());
+		Assert.False(DataModel.PlayerInfo.IsRegistered);
+
+		Application.LoadLevel("StartMenu");
+		Object.FindObjectOfType<DownloadNewAssets>().SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => Windows.GetLastWindow().name.StartsWith("OkWindow")));
+		var restore = Windows.Show(Windows.WindowType.RestoreWindow);
+		restore.GetComponentInChildren<ButtonRestoreProgress>().SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => restore == null));
+
+		server.AnswerErrors = false;
+		GameServerClient.Register();
+		Assert.True(OnlineScene.WaitFor(() => DataModel.PlayerInfo.IsRegistered));
+		server.Stop();
+		Assert.Equal(7, FailedJobs());
+		Assert.Equal(500, (int)DataModel.PlayerInfo.Gold);
+		Assert.False(DataModel.PlayerInfo.IsProfileSent);
+		Assert.Empty(PingManager.rewards);
+		Assert.Empty(server.Saves);
+	}
+
+	static int FailedJobs()
+	{
+		int failed = 0;
+		Action<bool> fail = ok => failed += ok ? 0 : 1;
+		Loom.WWWCallback error = r => failed += r.HasError ? 1 : 0;
+		GameServerClient.SendProfile(fail);
+		GameServerClient.Save("{}", fail);
+		GameServerClient.PushHighscore("Desert_DAY", 10, "", fail);
+		GameServerClient.Load(error);
+		GameServerClient.LoadHighscores(error);
+		GameServerClient.Ping(error);
+		GameServerClient.Assets(error);
+		OnlineScene.WaitFor(() => failed == 7);
+		return failed;
+	}
+}
