@@ -8,7 +8,7 @@ public static class ShopSession
 	public static void Run()
 	{
 		ShopScene.AddItems();
-		Application.LoadLevel("CarShop");
+		Loading.LoadScene("CarShop");
 		Host.Frame();
 		Console.WriteLine("Car shop: " + GarageCarController.Instance.currentCar.Id + " on the podium");
 		foreach (BuyableItemType type in Enum.GetValues(typeof(BuyableItemType)))

@@ -14,9 +14,8 @@ public class CarControl : MonoBehaviour
 	const float Braking = 0.5f;
 	// Without gas the car loses 5 % of top speed per second.
 	const float Drag = 0.05f;
-	// Nitro adds 30 % of top speed per second on top of the gas and lets the car run up to 130 %.
+	// Nitro adds 30 % of top speed per second on top of the gas, up to top speed.
 	const float NitroAcceleration = 0.3f;
-	const float NitroLimit = 1.3f;
 	// Sideways speed in units per second per unit of steer and grip, at full speed.
 	const float Sideways = 3f;
 
@@ -60,11 +59,11 @@ public class CarControl : MonoBehaviour
 			currentSpeed = Mathf.Max(0f, Vector3.Dot(rigidbody.velocity, forward) / maxSpeed);
 		}
 
-		float limit = nitroInput ? NitroLimit : 1f;
+		float limit = 1f;
 		float gas = gasInput * motorPerformancePeak * Acceleration + (nitroInput ? NitroAcceleration : 0f);
 		if (currentSpeed > limit)
 		{
-			// Above the limit, as after a nitro burst, the car eases back down to it.
+			// Above the limit, as after a hit that pushed it, the car eases back down to it.
 			currentSpeed = Mathf.Max(limit, currentSpeed - Drag * dt);
 		}
 		else if (gas > 0f)

@@ -53,7 +53,7 @@ public class LevelManager : MonoBehaviour
 
             ChangeLevel(nextLevel.level);
             if (levelUpGui != null)
-                levelUpGui.SetLevel(nextLevel.level, nextLevel.exp, playerInfo.Exp, nextNextLevel.exp, true);
+                levelUpGui.SetLevel(nextLevel.level, nextLevel.exp, playerInfo.Exp, nextNextLevel.exp, true, true);
         }
 
         if (levelUpGui != null)

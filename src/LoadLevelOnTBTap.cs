@@ -13,6 +13,6 @@ public class LoadLevelOnTBTap : MonoBehaviour
 
     private void Tapped(TBTap sender)
     {
-        Application.LoadLevel(levelName);
+        Loading.LoadScene(levelName);
     }
 }

@@ -11,8 +11,10 @@ public static class Loading
         LoadLast();
     }
 
+    // A loaded scene starts at normal speed, whatever slow motion the last race left.
     public static void LoadLast()
     {
+        Time.timeScale = 1;
         Application.LoadLevel(sceneName);
     }
 }

@@ -31,10 +31,10 @@ public class RaceManager : SaveableClass {
 
     /// <summary>
     /// Any race still unfinished is finished first, so its gold and records are banked before it is
-    /// replaced.
+    /// replaced; an aborted race stays unpaid.
     /// </summary>
     public Race StartRace() {
-        if (CurrentRace != null && CurrentRace.Status != RaceState.Finished) {
+        if (CurrentRace != null && !CurrentRace.IsFinished) {
             FinishRace();
         }
         CurrentRace = new Race(DataModel.Inventory.CurrentCar);
@@ -88,7 +88,8 @@ public class RaceManager : SaveableClass {
     }
 
     /// <summary>
-    /// Scene names without a case here fall back to the WinterDay slot.
+    /// Each scene name that MapForResult gives has its own slot; any other name falls back to the
+    /// WinterDay slot.
     /// </summary>
     public BestStats BestResultForMap(string map) {
         var mode = RaceMap.WinterDay;
@@ -104,6 +105,12 @@ public class RaceManager : SaveableClass {
                 break;
             case "Desert_NIGHT":
                 mode = RaceMap.DesertNight;
+                break;
+            case "City_DAY":
+                mode = RaceMap.CityDay;
+                break;
+            case "City_NIGHT":
+                mode = RaceMap.CityNight;
                 break;
         }
         return bestStats[(int)mode];

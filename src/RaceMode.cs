@@ -65,7 +65,7 @@ public class RaceMode : MonoBehaviour
             action.StatusChangedEvent += CheckFinished;
         }
 
-        if ((race.missionType & Constants.MissionType.TimeTrial) > 0 )
+        if ((race.missionType & Constants.MissionType.Time) > 0 )
         {
             // The lambda is never unsubscribed; a time-out marks the race failed and ends it.
             trialTimer.TimeTrialTimeIsOut += obj =>
@@ -148,7 +148,7 @@ public class RaceMode : MonoBehaviour
     private void InitView()
     {
         distanceGUI.gameObject.SetActive((pickRace.missionType & Constants.MissionType.Distance) > 0);
-        trialTimer.gameObject.SetActive((pickRace.missionType & Constants.MissionType.TimeTrial) > 0);
+        trialTimer.gameObject.SetActive((pickRace.missionType & Constants.MissionType.Time) > 0);
         copSlider.gameObject.SetActive(pickRace.copsEnabled);
     }
 

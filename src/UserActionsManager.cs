@@ -139,6 +139,10 @@ public class UserActionsManager : SaveableMonobehaviour
     void RaceManagerOnRaceChanged(RaceManager raceManager, Race race)
     {
         this.Reset();
+        race.PointsChangedEvent += (r, points) => RegisterEvent(UserActionCategory.Points, points);
+        race.NearMissMoneyChangedEvent += (r, coins) => RegisterEvent(UserActionCategory.NearMiss, 1);
+        race.TimeOnLaneChangedEvent += (r, seconds) => RegisterEvent(UserActionCategory.OncomingLane, seconds);
+        race.RaceStatusChanged += r => { if (r.Status == RaceState.Finished) RegisterEvent(UserActionCategory.Finish, 1); };
     }
 
     /// <summary>

@@ -117,6 +117,35 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void BackKeyInAWreckedRaceEndsItWithTheFinishWindow()
+	{
+		GameHost.NewWorld();
+		GameHost.Boot();
+		GameObject finish = Host.NewPrefab("FinishGame");
+		finish.AddComponent<Window>();
+		finish.AddComponent<UIPanel>();
+		Host.RegisterResource("Windows/FinishGame", finish);
+		Races(1);
+		new GameObject("Fade").AddComponent<FadeOutGUI>().cover = new GameObject("Cover").AddComponent<UISprite>();
+		Showable Panel(string name)
+		{
+			Showable panel = new GameObject(name).AddComponent<Showable>();
+			panel.showGO = panel.hideGO = new GameObject(name + "Place");
+			return panel;
+		}
+		ReviveManager revive = new GameObject("Crash").AddComponent<ReviveManager>();
+		revive.reviveFreeGO = Panel("Free");
+		revive.reviveGoldGO = Panel("Gold");
+		revive.AbortRaceGO = Panel("Abort");
+		new GameObject("BackKey").AddComponent<GameBackButton>();
+		DataModel.RaceManager.CurrentRace.Kill();
+		revive.Show();
+		Back();
+		Assert.Equal("FinishGame", Last());
+		Assert.False(revive.AbortRaceGO.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void WaiterKeepsOneWaitWindowAndOneOkWindow()
 	{
 		Menu();

@@ -110,7 +110,7 @@ public class MissionTests
 	{
 		Map();
 		var types = new System.Collections.Generic.HashSet<string>();
-		for (int i = 0; i < 400; i++)
+		for (int i = 0; i < 2000; i++)
 		{
 			var race = PickRaceMode.CreateRandom();
 			types.Add(race.missionType + " " + race.copsEnabled + " " + race.track);

@@ -100,7 +100,14 @@ public class GameServer
             }
             catch (Exception e)
             {
-                Answer(context, 500, new { error = e.Message });
+                // No answer can go out once Stop() or the client has closed the connection.
+                try
+                {
+                    Answer(context, 500, new { error = e.Message });
+                }
+                catch (Exception)
+                {
+                }
             }
         }
     }
