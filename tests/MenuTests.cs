@@ -86,7 +86,7 @@ public class MenuTests
 		MenuScene.RegisterWindows();
 		var backButton = new GameObject("Back").AddComponent<LoadLevelOnClick>();
 		backButton.levelName = "StartMenu";
-		MenuScene.Set(new GameObject("BackKey").AddComponent<CarShopBackButton>(), "backButton", backButton.gameObject);
+		GameHost.Set(new GameObject("BackKey").AddComponent<CarShopBackButton>(), "backButton", backButton.gameObject);
 		Windows.Show(Windows.WindowType.OkWindow);
 		Back();
 		Assert.Null(Last());
@@ -103,7 +103,7 @@ public class MenuTests
 		MenuScene.RegisterWindows();
 		Constants.Default.RECORDREPLAY = true;
 		Races(1);
-		MenuScene.Set(new GameObject("BackKey").AddComponent<GameBackButton>(), "backButton", new GameObject("Pause").AddComponent<PauseFingerDown>());
+		GameHost.Set(new GameObject("BackKey").AddComponent<GameBackButton>(), "backButton", new GameObject("Pause").AddComponent<PauseFingerDown>());
 		Back();
 		Assert.Equal(RaceState.Paused, DataModel.RaceManager.CurrentRace.Status);
 		Assert.Equal("GamePause", Last());

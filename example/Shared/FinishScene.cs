@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using static GameHost;
 
 public static class FinishScene
 {
@@ -122,12 +123,5 @@ public static class FinishScene
 			rows.Add(new[] { row.captionLabel.text, row.valueLabel.text, row.moneyGO.activeSelf ? row.moneyLabel.text : null });
 		}
 		return rows;
-	}
-
-	static T Add<T>(GameObject parent, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 }

@@ -1,6 +1,7 @@
 // The host's part of a play session: the objects the engine's first scene and the default car
 // prefab would hold, built in code. Shared by the example and the tests.
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class GameHost
@@ -34,5 +35,19 @@ public static class GameHost
 		start.AddComponent<DataModel>();
 		Host.Frame();
 		return start;
+	}
+
+	// A value the scene would hold in a field the script keeps private.
+	public static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	// A child of parent named name, holding a T.
+	public static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 }

@@ -1,8 +1,8 @@
 // What the menus would hold, built in code: the window prefabs that ME.Windows.Show opens from
 // Resources "Windows/<type>", and the main menu's buttons, views and options.
-using System.Reflection;
 using ME;
 using UnityEngine;
+using static GameHost;
 
 public class MenuScene
 {
@@ -89,12 +89,6 @@ public class MenuScene
 		menu.replay.toHide = Child(menu.options, "Replay");
 		menu.replay.toggle = menu.replay.toHide.AddComponent<UIToggle>();
 		return menu;
-	}
-
-	// A value the scene would hold in a field the script keeps private.
-	public static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
 	static GameObject Window(Windows.WindowType type)

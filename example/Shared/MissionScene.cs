@@ -1,8 +1,8 @@
 // The start menu's mission map and the windows it opens (mission, no level, boosters), and the custom
 // race settings menu, built in code as the scene and the prefabs would hold them.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
+using static GameHost;
 
 public static class MissionScene
 {
@@ -13,13 +13,13 @@ public static class MissionScene
 		var map = new GameObject("Map");
 		map.AddComponent<MissionManager>().starMissions = new List<StarMission>
 		{
-			new StarMission { minLevel = 1, goldForMission = 300, pickRace = new PickRaceMode { missionType = Constants.MissionType.Distance, kilometers = 10, copsEnabled = true, pursuitLevel = 2, difficultyStars = 2, track = RaceMap.DesertDay, trafficDensity = 80, trafficSpeed = 45, starMission = true, userAction = { Action("NearMiss", 10) } } },
+			new StarMission { minLevel = 1, goldForMission = 300, pickRace = new PickRaceMode { missionType = Constants.MissionType.Distance, kilometers = 10, copsEnabled = true, pursuitLevel = 2, difficultyStars = 2, track = RaceMap.DesertDay, trafficDensity = 80, trafficSpeed = 45, starMission = true, userAction = { Action("NearMiss", 10, UserActionCategory.NearMiss) } } },
 			new StarMission { minLevel = 5, goldForMission = 600, pickRace = new PickRaceMode { missionType = Constants.MissionType.TimeTrial, kilometers = 20, time = 125.7f, difficultyStars = 3, track = RaceMap.CityNight, trafficDensity = 80, trafficSpeed = 45, starMission = true } },
 		};
 		map.AddComponent<MissionAdditional>().additionalActions = new List<MissionAdditionalAction>
 		{
-			new MissionAdditionalAction { userAction = Action("NearMiss", 0), minValue = 5, easyValue = 10, hardValue = 20, maxValue = 30 },
-			new MissionAdditionalAction { userAction = Action("Oncoming", 0), minValue = 10, easyValue = 20, hardValue = 30, maxValue = 40, multiplyByDistance = true },
+			new MissionAdditionalAction { userAction = Action("NearMiss", 0, UserActionCategory.NearMiss), minValue = 5, easyValue = 10, hardValue = 20, maxValue = 30 },
+			new MissionAdditionalAction { userAction = Action("Oncoming", 0, UserActionCategory.OncomingLane), minValue = 10, easyValue = 20, hardValue = 30, maxValue = 40, multiplyByDistance = true },
 		};
 		Add<SpawnPool>(map, "PicksPool");
 		var generator = map.AddComponent<PickGenerator>();
@@ -42,9 +42,9 @@ public static class MissionScene
 		return generator;
 	}
 
-	static UserAction Action(string id, int requirement)
+	static UserAction Action(string id, int requirement, UserActionCategory category)
 	{
-		return new UserAction { id = id, type = UserActionCheckerType.SumOneRace, descriptionKey = id + "Mission", requirement = requirement };
+		return new UserAction { id = id, type = UserActionCheckerType.SumOneRace, category = category, descriptionKey = id + "Mission", requirement = requirement };
 	}
 
 	// A pin: its sprite (with the animations) on the root, the description widget and the difficulty stars.
@@ -148,18 +148,5 @@ public static class MissionScene
 		Set(view, "maxValue", 1000f);
 		view.Value = 0;
 		return view;
-	}
-
-	// An inspector value of a private serialized field.
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	static T Add<T>(GameObject parent, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 }

@@ -1,8 +1,8 @@
 // The car shop: the "CarShop" scene (podium, garage camera, item grid, buy panel, tabs, back button), the cars'
 // garage models and the shop's items, built in code as the scene and the prefabs would hold them.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
+using static GameHost;
 
 public static class ShopScene
 {
@@ -163,18 +163,5 @@ public static class ShopScene
 		panel.showGO = shown.gameObject;
 		panel.hideGO = hidden.gameObject;
 		return panel;
-	}
-
-	// An inspector value of a private serialized field.
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	static T Add<T>(GameObject parent, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 }
