@@ -234,6 +234,7 @@ public class FinishTests
 		Assert.Equal("Desert_DAY", Application.loadedLevelName);
 		Assert.NotSame(root, RaceScene.Root);
 		Assert.Null(Shown<FinishWindowManager>());
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
