@@ -59,16 +59,15 @@ public class CarControl : MonoBehaviour
 			currentSpeed = Mathf.Max(0f, Vector3.Dot(rigidbody.velocity, forward) / maxSpeed);
 		}
 
-		float limit = 1f;
 		float gas = gasInput * motorPerformancePeak * Acceleration + (nitroInput ? NitroAcceleration : 0f);
-		if (currentSpeed > limit)
+		if (currentSpeed > 1f)
 		{
-			// Above the limit, as after a hit that pushed it, the car eases back down to it.
-			currentSpeed = Mathf.Max(limit, currentSpeed - Drag * dt);
+			// Above top speed, as after a hit that pushed it, the car eases back down to it.
+			currentSpeed = Mathf.Max(1f, currentSpeed - Drag * dt);
 		}
 		else if (gas > 0f)
 		{
-			currentSpeed = Mathf.Min(limit, currentSpeed + gas * dt);
+			currentSpeed = Mathf.Min(1f, currentSpeed + gas * dt);
 		}
 		else
 		{
