@@ -121,10 +121,7 @@ public class MenuTests
 	{
 		GameHost.NewWorld();
 		GameHost.Boot();
-		GameObject finish = Host.NewPrefab("FinishGame");
-		finish.AddComponent<Window>();
-		finish.AddComponent<UIPanel>();
-		Host.RegisterResource("Windows/FinishGame", finish);
+		GameHost.Window("FinishGame").AddComponent<UIPanel>();
 		Races(1);
 		new GameObject("Fade").AddComponent<FadeOutGUI>().cover = new GameObject("Cover").AddComponent<UISprite>();
 		Showable Panel(string name)

@@ -134,10 +134,7 @@ public class RaceTests
 	public void ReviveForGoldCostsMoreEachTimeRefusesWithoutGoldAndEndsWhenAllUsed()
 	{
 		var race = Start();
-		var finish = Host.NewPrefab("FinishGame");
-		finish.AddComponent<ME.Window>();
-		finish.AddComponent<UIPanel>();
-		Host.RegisterResource("Windows/FinishGame", finish);
+		GameHost.Window("FinishGame").AddComponent<UIPanel>();
 		var cop = new GameObject("Cop");
 		cop.SetActive(false);
 		cop.AddComponent<Rigidbody>();

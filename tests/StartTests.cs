@@ -160,8 +160,8 @@ public class StartTests
 	public void WindowsOpenNewestLastAndCloseAfterTheirDelayOrASceneLoad()
 	{
 		GameHost.NewWorld();
-		Host.RegisterResource("Windows/OkWindow", Host.NewPrefab("OkWindow").AddComponent<Window>().gameObject);
-		Host.RegisterResource("Windows/WaitWindow", Host.NewPrefab("WaitWindow").AddComponent<Window>().gameObject);
+		GameHost.Window("OkWindow");
+		GameHost.Window("WaitWindow");
 		Assert.Null(Windows.GetLastWindow());
 		Assert.Null(Windows.Show(Windows.WindowType.VipWindow));
 		Window ok = Windows.Show(Windows.WindowType.OkWindow);

@@ -2,7 +2,6 @@
 // restart) and what the race scene holds for the finish (the level table, the finish camera, the
 // achievement window), built in code as the prefab and the scene would hold them.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using static GameHost;
 
@@ -39,7 +38,7 @@ public static class FinishScene
 		var levels = new List<UserLevel>();
 		for (int i = 0; i < LevelExp.Length; i++)
 			levels.Add(new UserLevel { level = i, exp = LevelExp[i] });
-		typeof(LevelManager).GetField("levels", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hud.AddComponent<LevelManager>(), levels);
+		Set(hud.AddComponent<LevelManager>(), "levels", levels);
 		var cameras = hud.AddComponent<FinishCameraEnabler>();
 		cameras.disableCamera = RaceScene.Camera.GetComponent<Camera>();
 		cameras.enableCamera = Add<Camera>(hud, "FinishCamera");
@@ -56,10 +55,8 @@ public static class FinishScene
 
 	static void RegisterWindow()
 	{
-		var window = Host.NewPrefab("FinishGame");
-		window.AddComponent<ME.Window>();
+		var window = GameHost.Window("FinishGame");
 		window.AddComponent<UIPanel>();
-		Host.RegisterResource("Windows/FinishGame", window);
 
 		var manager = window.AddComponent<FinishWindowManager>();
 		manager.Title = Add<UILabel>(window, "Title");

@@ -43,11 +43,26 @@ public static class GameHost
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
+	public static GameObject Child(GameObject parent, string name)
+	{
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
 	// A child of parent named name, holding a T.
 	public static T Add<T>(GameObject parent, string name) where T : Component
 	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
+		var go = Child(parent, name);
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+
+	// A window prefab where ME.Windows loads it from.
+	public static GameObject Window(string type)
+	{
+		var prefab = Host.NewPrefab(type);
+		prefab.AddComponent<ME.Window>();
+		Host.RegisterResource("Windows/" + type, prefab);
+		return prefab;
 	}
 }

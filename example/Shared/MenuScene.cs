@@ -93,21 +93,13 @@ public class MenuScene
 
 	static GameObject Window(Windows.WindowType type)
 	{
-		GameObject prefab = Host.NewPrefab(type.ToString());
-		Child(prefab, "Close").AddComponent<ButtonHideWindow>().window = prefab.AddComponent<Window>();
-		Host.RegisterResource("Windows/" + type, prefab);
+		GameObject prefab = GameHost.Window(type.ToString());
+		Child(prefab, "Close").AddComponent<ButtonHideWindow>().window = prefab.GetComponent<Window>();
 		return prefab;
 	}
 
 	static T Add<T>(MenuScene menu, string name) where T : Component
 	{
 		return Child(menu.root, name).AddComponent<T>();
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

@@ -113,14 +113,6 @@ public static class MissionScene
 		}
 	}
 
-	static GameObject Window(string type)
-	{
-		var prefab = Host.NewPrefab(type);
-		prefab.AddComponent<ME.Window>();
-		Host.RegisterResource("Windows/" + type, prefab);
-		return prefab;
-	}
-
 	// The custom race settings menu: the race values with their toggles, and one value for each extra action.
 	public static GameObject SettingsMenu()
 	{

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Threading;
 using ME;
 using UnityEngine;
+using static GameHost;
 
 public static class OnlineScene
 {
@@ -47,26 +48,17 @@ public static class OnlineScene
 		Window(Windows.WindowType.OkWindow);
 		Window(Windows.WindowType.NoUpdatesAreAvailable);
 		var restore = Window(Windows.WindowType.RestoreWindow);
-		Child(restore, "Restore").AddComponent<ButtonRestoreProgress>().window = restore;
+		Child(restore.gameObject, "Restore").AddComponent<ButtonRestoreProgress>().window = restore;
 		var reward = Window(Windows.WindowType.RewardWindow);
 		var ping = reward.gameObject.AddComponent<PingWindow>();
-		ping.label = Child(reward, "Label").AddComponent<UILabel>();
-		ping.moneySprite = Child(reward, "Money");
-		Child(reward, "Ok").AddComponent<ButtonHideWindow>().window = reward;
-		Child(Window(Windows.WindowType.DownloadAssets), "Download").AddComponent<DownloadAssetsButton>();
+		ping.label = Child(reward.gameObject, "Label").AddComponent<UILabel>();
+		ping.moneySprite = Child(reward.gameObject, "Money");
+		Child(reward.gameObject, "Ok").AddComponent<ButtonHideWindow>().window = reward;
+		Child(Window(Windows.WindowType.DownloadAssets).gameObject, "Download").AddComponent<DownloadAssetsButton>();
 	}
 
 	static Window Window(Windows.WindowType type)
 	{
-		var prefab = Host.NewPrefab(type.ToString());
-		Host.RegisterResource("Windows/" + type, prefab);
-		return prefab.AddComponent<Window>();
-	}
-
-	static GameObject Child(Window window, string name)
-	{
-		var child = new GameObject(name);
-		child.transform.parent = window.transform;
-		return child;
+		return GameHost.Window(type.ToString()).GetComponent<Window>();
 	}
 }

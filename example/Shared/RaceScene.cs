@@ -4,8 +4,8 @@
 // and exit buttons, built in code.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
+using static GameHost;
 
 public static class RaceScene
 {
@@ -158,7 +158,7 @@ public static class RaceScene
 		Pause = Pedal<PauseFingerDown>(hud, "Pause");
 		Pause.tb_down = Pause.GetComponent<TBFingerDown>();
 		Back = Child(hud, "BackKey").AddComponent<GameBackButton>();
-		typeof(GameBackButton).GetField("backButton", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Back, Pause);
+		Set(Back, "backButton", Pause);
 		Exit = Child(hud, "Exit").AddComponent<ExitRaceButton>();
 
 		var overlay = Child(Root, "ReviveOverlay");
@@ -268,12 +268,5 @@ public static class RaceScene
 		button.hideGO = Child(parent, name + "Hidden");
 		button.hideGO.transform.position = new Vector3(0f, -1f, 0f);
 		return button;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

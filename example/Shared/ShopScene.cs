@@ -67,14 +67,6 @@ public static class ShopScene
 		return view;
 	}
 
-	static GameObject Window(string type)
-	{
-		var prefab = Host.NewPrefab(type);
-		prefab.AddComponent<ME.Window>();
-		Host.RegisterResource("Windows/" + type, prefab);
-		return prefab;
-	}
-
 	static void Build()
 	{
 		var root = new GameObject("CarShop");

@@ -1,6 +1,7 @@
 // The traffic car and police car prefabs, and what the race scene holds for them (the near-miss
 // sign, the pursuit stars and the mission's RaceMode, the arrow to the chasing cop), built in code.
 using UnityEngine;
+using static GameHost;
 
 public static class TrafficScene
 {
@@ -114,12 +115,5 @@ public static class TrafficScene
 		collide.WreckAudio = car.AddComponent<AudioSource>();
 		collide.ExplosionAudio = car.AddComponent<AudioSource>();
 		return mob;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }
