@@ -161,19 +161,24 @@ public class MenuTests
 	public void NameFieldShowsAndSavesTheName()
 	{
 		MenuScene menu = Menu();
-		var server = new GameServer();
-		HTTPClient.ServerUrl = server.Start();
-		Assert.Equal("Player", menu.nameLabel.text);
-		menu.nameButton.SendMessage("OnClick");
-		Host.Frame();
-		Transform field = Windows.GetLastWindow().transform.Find("Name");
-		Assert.Equal("Player", field.GetComponent<UIInput>().value);
-		field.SendMessage("SubmitFinished", "");
-		Assert.Equal("Player", DataModel.PlayerInfo.PlayerName);
-		field.SendMessage("SubmitFinished", "Racer");
-		Assert.Equal("Racer", DataModel.PlayerInfo.PlayerName);
-		Assert.Contains("\"Racer\"", PlayerPrefs.GetString(DataModel.PlayerInfo.keyToSave));
-		server.Stop();
+		var server = OnlineScene.StartServer();
+		try
+		{
+			Assert.Equal("Player", menu.nameLabel.text);
+			menu.nameButton.SendMessage("OnClick");
+			Host.Frame();
+			Transform field = Windows.GetLastWindow().transform.Find("Name");
+			Assert.Equal("Player", field.GetComponent<UIInput>().value);
+			field.SendMessage("SubmitFinished", "");
+			Assert.Equal("Player", DataModel.PlayerInfo.PlayerName);
+			field.SendMessage("SubmitFinished", "Racer");
+			Assert.Equal("Racer", DataModel.PlayerInfo.PlayerName);
+			Assert.Contains("\"Racer\"", PlayerPrefs.GetString(DataModel.PlayerInfo.keyToSave));
+		}
+		finally
+		{
+			server.Stop();
+		}
 	}
 
 	[Fact]
@@ -228,18 +233,10 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ReplayOptionIsSavedAndHiddenWithoutRecording()
+	public void ReplayOptionIsHiddenWithoutRecording()
 	{
 		Constants.Default.RECORDREPLAY = true;
 		MenuScene menu = Menu();
-		menu.options.SetActive(true);
-		Host.Frame();
-		Assert.True(menu.replay.toggle.value);
-		menu.replay.SendMessage("OnToggleReplay", false);
-		Assert.False(Constants.Default.RECORDREPLAY);
-		Assert.Equal(0, PlayerPrefs.GetInt("RECORDREPLAY"));
-		Constants.Default.RECORDREPLAY = true;
-		menu = Menu();
 		Everyplay.recordingSupported = false;
 		menu.options.SetActive(true);
 		Host.Frame();

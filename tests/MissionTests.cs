@@ -48,7 +48,8 @@ public class MissionTests
 	public void RandomPinCountsDownThenDisappearsAndFreesItsPoint()
 	{
 		var map = Map();
-		var pin = Pins().OfType<MapPickElementRandom>().First();
+		// The pin with the shortest life goes first, while the map is full.
+		var pin = Pins().OfType<MapPickElementRandom>().OrderBy(p => p.ProgressSprite.fillAmount * p.timeToDisappear).First();
 		float fill = pin.ProgressSprite.fillAmount;
 		int life = (int)(fill * pin.timeToDisappear * 60);
 		Host.Frames(life / 2);

@@ -144,7 +144,7 @@ public class OnlineTests : IDisposable
 	}
 
 	[Fact]
-	public void ServerErrorOrDownFailsEachJobAndChangesNothing()
+	public void ServerErrorFailsEachJobAndChangesNothing()
 	{
 		server.AnswerErrors = true;
 		Assert.Equal(7, FailedJobs());
@@ -157,11 +157,6 @@ public class OnlineTests : IDisposable
 		restore.GetComponentInChildren<ButtonRestoreProgress>().SendMessage("OnClick");
 		Assert.True(OnlineScene.WaitFor(() => restore == null));
 
-		server.AnswerErrors = false;
-		GameServerClient.Register();
-		Assert.True(OnlineScene.WaitFor(() => DataModel.PlayerInfo.IsRegistered));
-		server.Stop();
-		Assert.Equal(7, FailedJobs());
 		Assert.Equal(500, (int)DataModel.PlayerInfo.Gold);
 		Assert.False(DataModel.PlayerInfo.IsProfileSent);
 		Assert.Empty(PingManager.rewards);

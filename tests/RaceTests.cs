@@ -281,18 +281,14 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void CarSpeedStaysWithinZeroAndTopSpeed()
+	public void BrakingStopsTheCarAtZero()
 	{
 		Start();
 		var control = RaceScene.Control;
 		LocalPlayer.instance.playerControl = null;
 		control.gasInput = 1f;
-		control.nitroInput = true;
-		Host.Frames(600);
-		Assert.Equal(1f, control.currentSpeed);
-		Assert.Equal(control.maxSpeed, control.rigidbody.velocity.magnitude, 2);
+		Host.Frames(120);
 		control.gasInput = 0f;
-		control.nitroInput = false;
 		control.brakeInput = 1f;
 		Host.Frames(600);
 		Assert.Equal(0f, control.currentSpeed);

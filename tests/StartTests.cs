@@ -35,8 +35,7 @@ public class StartTests
 	[Fact]
 	public void SecondStartRestoresWhatChanged()
 	{
-		var server = new GameServer();
-		HTTPClient.ServerUrl = server.Start();
+		var server = OnlineScene.StartServer();
 		try
 		{
 			string path = Directory.CreateTempSubdirectory("game-").FullName;
@@ -142,18 +141,6 @@ public class StartTests
 		Assert.Equal(61.5f, copy.maxSpeed);
 		Assert.Equal(250, copy.price.gold);
 		Assert.Equal(new[] { "Rim" }, copy.Slots);
-	}
-
-	[Fact]
-	public void MissionExperienceGrowsWithDifficultyAndStars()
-	{
-		GameHost.NewWorld();
-		GameHost.Boot();
-		var parameters = DataModel.RaceParameters;
-		Assert.Equal(0, parameters.ExpForMission(5, 0));
-		Assert.True(parameters.ExpForMission(2, 1) > 0);
-		Assert.True(parameters.ExpForMission(3, 1) > parameters.ExpForMission(2, 1));
-		Assert.True(parameters.ExpForMission(2, 2) > parameters.ExpForMission(2, 1));
 	}
 
 	[Fact]

@@ -40,6 +40,7 @@ namespace UnityEngine
             Application.loadedLevelName = "";
             OpenedUrls.Clear();
             QuitCalled = false;
+            Unibiller.HostPayNext(false);
             PlayerPrefs.Reload();
         }
 
