@@ -22,14 +22,10 @@ public static class RaceSession
 			var go = boosters != null ? boosters.GetComponentInChildren<SimpleStartRaceButton>() : null;
 			if (go != null)
 				go.SendMessage("OnClick");
+			Host.Frame();
 		}
 		else
-		{
-			Race.raceCombos = DataModel.PlayerInfo.raceCombos.Clone();
-			Loading.sceneName = RaceManager.MapForResult(mission.track);
-			StartRaceButton.StartRace();
-		}
-		Host.Frame();
+			RaceScene.StartRace(mission);
 		var race = DataModel.RaceManager.CurrentRace;
 		var hud = RaceScene.Scores;
 		Console.WriteLine("Race: " + mission.missionType + " on " + Application.loadedLevelName + " in the " + DataModel.Inventory.CurrentCar.id + ", health " + race.Health);

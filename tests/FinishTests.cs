@@ -221,20 +221,29 @@ public class FinishTests
 	}
 
 	[Fact]
-	public void WithoutVideoTheDoublingIsHiddenAndRestartReloadsTheMap()
+	public void WithoutVideoTheDoublingIsHiddenAndRestartStartsAFreshRace()
 	{
 		Boot();
 		VideoManager.videoAvailable = false;
-		Drive(Race(Mission(Constants.MissionType.Distance, 1)), 1);
+		var finished = Race(Mission(Constants.MissionType.Distance, 1));
+		Drive(finished, 1);
 		Host.Frames(63);
 		Assert.False(Windows.GetLastWindow().transform.Find("DoubleByVideo").gameObject.activeSelf);
 		var root = RaceScene.Root;
-		FingerGestures.HostTap(Shown<GameFinishScrollDelegate>().restartGO);
+		int exp = DataModel.PlayerInfo.Exp;
+		Shown<GameFinishScrollDelegate>().restartGO.SendMessage("OnClick");
 		Host.Frame();
 		Assert.Equal("Desert_DAY", Application.loadedLevelName);
 		Assert.NotSame(root, RaceScene.Root);
 		Assert.Null(Shown<FinishWindowManager>());
 		Assert.Equal(1f, Time.timeScale);
+		var race = DataModel.RaceManager.CurrentRace;
+		Assert.NotSame(finished, race);
+		Assert.Equal(0f, (float)race.Distance);
+		Assert.Equal(race.StartingHealth, race.Health);
+		Host.Frames(360);
+		Assert.True(race.Distance > 0.1f && race.Points > 0f);
+		Assert.Equal(exp, DataModel.PlayerInfo.Exp);
 	}
 
 	[Fact]

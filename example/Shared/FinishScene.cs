@@ -93,8 +93,8 @@ public static class FinishScene
 		list.prefab.valueLabel = Add<UILabel>(list.prefab.gameObject, "Value");
 		list.prefab.moneyLabel = Add<UILabel>(list.prefab.gameObject, "Money");
 		list.prefab.moneyGO = list.prefab.moneyLabel.gameObject;
-		list.restartGO = Add<LoadLevelOnTBTap>(window, "Restart").gameObject;
-		list.restartGO.AddComponent<RestartLevelName>();
+		list.restartGO = Add<StartRaceButton>(window, "Restart").gameObject;
+		list.restartGO.GetComponent<StartRaceButton>().reload = true;
 
 		var twice = Add<DoublePointsFinishGame>(window, "DoubleByVideo");
 		twice.finishScrollDelegate = list;

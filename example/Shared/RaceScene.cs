@@ -63,14 +63,18 @@ public static class RaceScene
 			Host.RegisterScene(RaceManager.MapForResult(map), Build);
 	}
 
-	// Starts the race for the mission as StartRaceButton does when no booster window opens, and loads
-	// its map; one frame runs the scene's Start.
+	// The mission picked on the map (MapPickElement.OnClick) and started by the mission window's start
+	// button, its map set as StartMissionRaceButton sets it. The video is off for the click, so no
+	// booster window waits. One frame runs the scene's Start.
 	public static void StartRace(PickRaceMode mission)
 	{
 		Race.pickRaceMode = mission;
-		Race.raceCombos = DataModel.PlayerInfo.raceCombos.Clone();
-		Loading.sceneName = RaceManager.MapForResult(mission.track);
-		StartRaceButton.StartRace();
+		var start = new GameObject("Start").AddComponent<StartRaceButton>();
+		start.scene = RaceManager.MapForResult(mission.track);
+		bool video = VideoManager.videoAvailable;
+		VideoManager.videoAvailable = false;
+		start.SendMessage("OnClick");
+		VideoManager.videoAvailable = video;
 		Host.Frame();
 	}
 
