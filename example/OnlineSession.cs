@@ -34,13 +34,15 @@ public static class OnlineSession
 		OnlineScene.AddMenu();
 		OnlineScene.WaitFor(() => Reward() != null && DataModel.RaceManager.bestStats.All(s => s.saved));
 		var rewards = new List<string>();
-		for (var reward = Reward(); reward != null; reward = Reward())
+		// One reward window a ping: the next ping shows the reward that waits.
+		for (var reward = Reward(); reward != null; OnlineScene.WaitFor(() => (reward = Reward()) != null, 2))
 		{
 			rewards.Add(reward.label.text);
 			reward.transform.Find("Ok").SendMessage("OnClick");
 			Host.Frames(2);
+			UnityEngine.Object.FindObjectOfType<PingManager>().Ping();
 		}
-		Console.WriteLine("Server rewards: " + string.Join(" then ", rewards) + " gold, one window each; gold " + gold + " -> " + player.Gold);
+		Console.WriteLine("Server rewards: " + string.Join(" then ", rewards) + " gold, one window a ping; gold " + gold + " -> " + player.Gold);
 
 		List<object> list = null;
 		GameServerClient.LoadHighscores(r => list = (Json.Deserialize(r.value) as Dictionary<string, object>)["highscore"] as List<object>);

@@ -101,6 +101,8 @@ public class DataModel : MonoBehaviour
         LoadPart(Inventory, payload);
         LoadPart(RaceManager, payload);
         LoadPart(ActionsManager, payload);
+        // The views that show the gold hear of the restored value at once.
+        PlayerInfo.Gold = PlayerInfo.Gold;
     }
 
     static void LoadPart(ISaveable part, Dictionary<string, object> payload)

@@ -98,8 +98,8 @@ public class PickRaceMode
         // The drawn 0-based index plus one is the star count.
         race.difficultyStars = CarsChereps[currentCarRank].GetRandom() + 1;
 
-        // A flag test, so any type with the TimeTrial bit takes this branch.
-        if ((race.missionType & Constants.MissionType.TimeTrial) > 0)
+        // A flag test, so any type with the Time bit takes this branch.
+        if ((race.missionType & Constants.MissionType.Time) > 0)
         {
             CreateRandomTimeTrial(race);
         }

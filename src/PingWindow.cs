@@ -14,11 +14,4 @@ public class PingWindow : MonoBehaviour
         label.text = reward.value;
         moneySprite.SetActive(reward.isMoney);
     }
-
-    // Closing the window shows the next reward.
-    void OnDestroy()
-    {
-        if (PingManager.rewards.Count > 0)
-            ME.Windows.Show(ME.Windows.WindowType.RewardWindow);
-    }
 }

@@ -12,6 +12,8 @@ public class ReviveButton : MonoBehaviour
 			GamePlayManager.instance.ReviveCar(reason);
 			return;
 		}
+		if (!VideoManager.CanShowVideo())
+			return;
 		ReviveManager.Instance.WaitForContinue();
 		VideoManager.ShowVideo(() => GamePlayManager.instance.ReviveCar(reason));
 	}

@@ -2,12 +2,15 @@ using ME;
 
 public static class SaveCloudProgressOrRestore
 {
-    // Offers to restore the progress the server already holds for this player.
+    private static Window shown;
+
+    // Offers to restore the progress the server already holds for this player, once while the offer
+    // is open.
     public static void ShowRestoreWindow()
     {
-        if (DataModel.PersonalizationManager.haveCloudInformation)
+        if (DataModel.PersonalizationManager.haveCloudInformation && shown == null)
         {
-            Windows.Show(Windows.WindowType.RestoreWindow);
+            shown = Windows.Show(Windows.WindowType.RestoreWindow);
         }
     }
 }

@@ -19,6 +19,7 @@ public class ScrollItemView : MonoBehaviourExt {
     public GameObject boughtIcon;
 
     public void UpdateNewIcons() {
+        if (item == null) return;
         newIcon.SetActive(GarageItemsObserver.Instance.IsNotWatched(item.Id));
     }
 

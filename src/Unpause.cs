@@ -30,6 +30,7 @@ public class Unpause : MonoBehaviour
 
 	public void OnClick()
 	{
+		if(Everyplay.IsSupported()&&Everyplay.IsRecordingSupported()&&Everyplay.IsPaused())Everyplay.ResumeRecording();
 		PauseGame(false);
 	}
 }

@@ -30,6 +30,7 @@ public class UserActionsManager : SaveableMonobehaviour
     public void IncreaseMission()
     {
         this.missionIndex++;
+        this.MarkAsChanged();
     }
 
     /// <summary>

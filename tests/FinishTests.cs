@@ -265,6 +265,9 @@ public class FinishTests
 		Drive(Race(mission), 1);
 		Host.Frames(70);
 		Assert.Equal(1, DataModel.ActionsManager.MissionIndex);
+		GameHost.NewWorld(Host.persistentDataPath);
+		GameHost.Boot();
+		Assert.Equal(1, DataModel.ActionsManager.MissionIndex);
 	}
 
 	[Fact]

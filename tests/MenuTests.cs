@@ -96,7 +96,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void BackKeyInARacePausesAndResumesTheGameAndItsRecording()
+	public void BackKeyAndThePauseWindowPauseAndResumeTheGameAndItsRecording()
 	{
 		GameHost.NewWorld();
 		GameHost.Boot();
@@ -112,6 +112,11 @@ public class MenuTests
 		Back();
 		Assert.Equal(RaceState.Playing, DataModel.RaceManager.CurrentRace.Status);
 		Assert.Null(Last());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Everyplay.IsPaused());
+		Back();
+		Click("Resume");
+		Assert.Equal(RaceState.Playing, DataModel.RaceManager.CurrentRace.Status);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Everyplay.IsPaused());
 	}

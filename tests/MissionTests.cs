@@ -117,9 +117,10 @@ public class MissionTests
 			types.Add(race.missionType + " " + race.copsEnabled + " " + race.track);
 			Assert.InRange(race.kilometers, 5, 42);
 			Assert.InRange(race.pursuitLevel, 1, 5);
-			if (race.missionType == Constants.MissionType.FreeRide)
+			if (race.missionType != Constants.MissionType.TimeTrial)
 			{
 				Assert.InRange(race.difficultyStars, 2, 6);
+				Assert.Equal(0f, race.time);
 			}
 			else
 			{

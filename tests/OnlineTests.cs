@@ -71,12 +71,17 @@ public class OnlineTests : IDisposable
 		Boot();
 		Assert.Equal(500, (int)DataModel.PlayerInfo.Gold);
 		Application.LoadLevel("StartMenu");
+		var counter = new GameObject("Gold").AddComponent<UILabel>();
+		counter.gameObject.AddComponent<MoneyObserver>().goldLabel = counter;
 		Assert.True(OnlineScene.WaitFor(() => DataModel.RaceManager.bestStats.All(s => s.saved)));
+		// Each registration of the menu's start offers the restore, one window at a time.
+		Assert.Equal(1, Windows.GetCountCreated());
 		var window = Windows.GetLastWindow();
 		window.GetComponentInChildren<ButtonRestoreProgress>().SendMessage("OnClick");
 		Assert.True(OnlineScene.WaitFor(() => window == null));
 
 		Assert.Equal(1234, (int)DataModel.PlayerInfo.Gold);
+		Assert.Equal("1234", counter.text);
 		Assert.Equal(new[] { "CarAstar", "CarBolt" }, DataModel.Inventory.boughtCars.Select(c => c.id));
 		Assert.Equal(321f, (float)DataModel.RaceManager.bestStats[2].points);
 	}
@@ -104,7 +109,7 @@ public class OnlineTests : IDisposable
 	}
 
 	[Fact]
-	public void ServerRewardsAreGrantedAndShownOneByOne()
+	public void ServerRewardsAreGrantedAndShownOneAPing()
 	{
 		server.QueueGold(300);
 		server.QueueCar("CarBolt");
@@ -118,7 +123,10 @@ public class OnlineTests : IDisposable
 		Assert.True(first.moneySprite.activeSelf);
 		Shown<ButtonHideWindow>().SendMessage("OnClick");
 		Host.Frames(2);
-		var next = Object.FindObjectOfType<PingWindow>();
+		Assert.Null(Object.FindObjectOfType<PingWindow>());
+		Application.LoadLevel("StartMenu");
+		PingWindow next = null;
+		Assert.True(OnlineScene.WaitFor(() => (next = Object.FindObjectOfType<PingWindow>()) != null && next.label.text != ""));
 		Assert.Equal("Bolt", next.label.text);
 		Assert.False(next.moneySprite.activeSelf);
 	}

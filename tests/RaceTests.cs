@@ -192,7 +192,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void ReviveForVideoIsFreeOnceTheVideoIsWatched()
+	public void ReviveForVideoIsFreeOnceTheVideoIsWatchedAndNeedsAVideo()
 	{
 		var race = Start();
 		DataModel.PlayerInfo.Gold = 0;
@@ -200,6 +200,11 @@ public class RaceTests
 		Host.Frames(120);
 		Wreck();
 		Host.Frames(30);
+		VideoManager.videoAvailable = false;
+		RaceScene.ReviveVideo.SendMessage("OnClick");
+		Assert.Equal(RaceState.Killed, race.Status);
+		Assert.True(Time.timeScale < 1f);
+		VideoManager.videoAvailable = true;
 		RaceScene.ReviveVideo.SendMessage("OnClick");
 		Assert.Equal(watched + 1, VideoManager.watchedVideos);
 		Assert.Equal(RaceState.Playing, race.Status);

@@ -64,6 +64,11 @@ public class ShopTests
 		Assert.Equal(1, Rims);
 		Click(ShopScene.Back);
 		Assert.False(diskBadge.activeSelf);
+		// A gold change after the lists are unloaded (a server reward) is saved.
+		DataModel.PlayerInfo.Gold = 700;
+		GameHost.NewWorld(Host.persistentDataPath);
+		GameHost.Boot();
+		Assert.Equal(700, Gold);
 	}
 
 	[Fact]

@@ -14,6 +14,8 @@ public static class VideoManager
 
     public static void ShowVideo(Action onWatched)
     {
+        if (!videoAvailable)
+            return;
         watchedVideos++;
         if (onWatched != null)
             onWatched();
