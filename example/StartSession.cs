@@ -14,5 +14,16 @@ public static class StartSession
 			+ view.carsLabel.text + " car(s); gold counter " + StartScene.MoneyObserver.goldLabel.text);
 		StartScene.FreeStuff.gameObject.SendMessage("OnClick");
 		Console.WriteLine("Watched a free video: gold counter " + StartScene.MoneyObserver.goldLabel.text);
+
+		// The device id demo's object, and its two buttons pressed one after the other.
+		var demo = new GameObject("OpenUDID").AddComponent<Cshp_Demo_OpenUDID>();
+		Host.Frame();
+		Console.WriteLine("Device id demo: " + demo.gameObject.guiText.text);
+		foreach (string button in new[] { "Set Opt Out, then Get Value", "Set Dont Opt Out, then Get Value" })
+		{
+			Host.PressGuiButton(button);
+			Host.Frame();
+			Console.WriteLine("Device id demo: " + demo.gameObject.guiText.text);
+		}
 	}
 }

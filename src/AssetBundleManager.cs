@@ -1,45 +1,31 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Downloads each bundle once per url and version and hands it on; a failed download gives null.
+/// Hands on each bundle through the engine's cache, which downloads it once per url and version and
+/// keeps it for later sessions; a failed download gives null.
 /// The downloads run as coroutines on an object of its own.
 /// </summary>
 public class AssetBundleManager : MonoBehaviour
 {
-    private static readonly Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
     private static AssetBundleManager runner;
 
     public static void Load(string url, Action<AssetBundle> callback, int version)
     {
-        string key = url + "#" + version;
-        AssetBundle bundle;
-        if (bundles.TryGetValue(key, out bundle))
-        {
-            callback(bundle);
-            return;
-        }
         if (runner == null)
         {
             var go = new GameObject("AssetBundleManager");
             DontDestroyOnLoad(go);
             runner = go.AddComponent<AssetBundleManager>();
         }
-        runner.StartCoroutine(Download(url, key, callback));
+        runner.StartCoroutine(Download(url, version, callback));
     }
 
-    private static IEnumerator Download(string url, string key, Action<AssetBundle> callback)
+    private static IEnumerator Download(string url, int version, Action<AssetBundle> callback)
     {
-        var www = new WWW(url);
+        var www = WWW.LoadFromCacheOrDownload(url, version);
         yield return www;
-        AssetBundle bundle = null;
-        if (string.IsNullOrEmpty(www.error))
-        {
-            bundle = www.assetBundle;
-            bundles[key] = bundle;
-        }
-        callback(bundle);
+        callback(www.assetBundle);
     }
 }

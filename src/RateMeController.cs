@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RateMeController : MonoBehaviour
 {
-    public string storeUrl = "market://details?id=YOUR_BUNDLE_ID";
+    public string storeUrl;
 
     public static RateMeController Instance { get; private set; }
 

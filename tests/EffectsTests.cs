@@ -197,7 +197,9 @@ public class EffectsTests
 	public void ViewportCameraTakesTheRectBetweenItsMarkers()
 	{
 		GameHost.NewWorld();
-		new GameObject("MainCamera").AddComponent<Camera>().fieldOfView = 90;
+		var main = new GameObject("MainCamera").AddComponent<Camera>();
+		main.fieldOfView = 90;
+		main.tag = "MainCamera";
 		float aspect = (float)Screen.width / Screen.height;
 		var viewport = new GameObject("MapCamera").AddComponent<UIViewport>();
 		viewport.topLeft = new GameObject("TopLeft").transform;

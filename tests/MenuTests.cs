@@ -303,7 +303,7 @@ public class MenuTests
 		menu.rate.SendMessage("OnClick");
 		menu.mail.SendMessage("OnClick");
 		menu.site.SendMessage("OnClick");
-		Assert.Equal(RateMeController.Instance.storeUrl, Host.OpenedUrls[0]);
+		Assert.Equal("market://details?id=example.studio.racer", Host.OpenedUrls[0]);
 		Assert.StartsWith("mailto:support@studio.example?subject=Support%20request&body=Player%20ID%3A%20" + DataModel.PlayerInfo.UID, Host.OpenedUrls[1]);
 		Assert.Contains("Device%3A%20Generic%20Device", Host.OpenedUrls[1]);
 		Assert.Equal("https://studio.example", Host.OpenedUrls[2]);

@@ -171,6 +171,32 @@ public class OnlineTests : IDisposable
 		Assert.Empty(server.Saves);
 	}
 
+	[Fact]
+	public void ACarDownloadedInOneSessionListsAndLoadsInALaterOneWithoutTheServer()
+	{
+		// The downloaded bundle's car, as the host supplies it in each session.
+		void Zonda() => Host.RegisterResource("CarZonda", GameHost.CarPrefab(new CarBuyableItem { id = "CarZonda", itemType = BuyableItemType.Car }));
+		server.AddAsset("/assets/car_CarZonda.unity3d", new byte[] { 1 });
+		Zonda();
+		Application.LoadLevel("StartMenu");
+		Object.FindObjectOfType<DownloadNewAssets>().SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => Shown<DownloadAssetsButton>() != null));
+		Shown<DownloadAssetsButton>().SendMessage("OnClick");
+		Assert.True(OnlineScene.WaitFor(() => PlayerPrefs.HasKey("CarZonda")));
+
+		server.Stop();
+		GameHost.NewWorld(Application.persistentDataPath);
+		Zonda();
+		Boot();
+		List<BuyableItemView> cars = null;
+		GarageManager.Instance.GetItems(DataModel.Inventory.CurrentCar, BuyableItemType.Car, list => cars = list);
+		Assert.True(OnlineScene.WaitFor(() => cars != null));
+		Assert.Equal(new[] { "CarBolt", "CarAstar", "CarZonda" }, cars.Select(v => v.Id));
+		CarBuyableItemView car = null;
+		GarageManager.Instance.GetCar("CarZonda", view => car = view);
+		Assert.True(OnlineScene.WaitFor(() => car != null));
+	}
+
 	static int FailedJobs()
 	{
 		int failed = 0;

@@ -43,6 +43,7 @@ public class ShopTests
 		var diskBadge = ShopScene.Tabs[BuyableItemType.Disk].GetComponent<CheckCarShopUpdates>().newIcon;
 		Assert.True(diskBadge.activeSelf);
 		Click(ShopScene.Tabs[BuyableItemType.Car]);
+		Assert.False(ShopScene.TabsPanel.showed);
 		Assert.Equal(new[] { "CarBolt", "CarAstar" }, ShopScene.Items.gridRoot.GetComponentsInChildren<ScrollItemView>().Select(c => c.item.Id));
 		Assert.Equal("CarAstar", Centred);
 		Assert.True(Cell("CarBolt").newIcon.activeSelf && !Cell("CarAstar").newIcon.activeSelf);
@@ -59,6 +60,7 @@ public class ShopTests
 		Assert.Equal("CarAstar", OnPodium);
 
 		Click(ShopScene.Back);
+		Assert.True(ShopScene.TabsPanel.showed);
 		Click(ShopScene.Tabs[BuyableItemType.Disk]);
 		Assert.Equal("Sport rims", ShopScene.Title.text);
 		Assert.Equal(1, Rims);
@@ -165,12 +167,16 @@ public class ShopTests
 		OpenShop();
 		Touch(TouchPhase.Began, 0);
 		for (int i = 0; i < 60; i++)
-			Touch(TouchPhase.Moved, 60);
-		Assert.Equal(20f, ShopScene.Orbit.x, 3);
+			Touch(TouchPhase.Moved, -60);
+		Assert.Equal(160f, ShopScene.Orbit.x, 3);
 		Host.touches = new Touch[0];
 		Host.Frames(180);
-		Assert.Equal(10f, ShopScene.Orbit.x, 3);
-		Assert.Equal(10f, ShopScene.Orbit.transform.eulerAngles.y, 1);
+		Assert.Equal(170f, ShopScene.Orbit.x, 3);
+		Assert.Equal(170f, ShopScene.Orbit.transform.eulerAngles.y, 1);
+		// A mere touch leaves the camera where it rests.
+		Touch(TouchPhase.Began, 0);
+		Touch(TouchPhase.Stationary, 0);
+		Assert.Equal(170f, ShopScene.Orbit.x, 3);
 	}
 
 	[Fact]

@@ -168,4 +168,22 @@ public class StartTests
 		Assert.Equal("StartMenu", Application.loadedLevelName);
 		Assert.Equal(0, Windows.GetCountCreated());
 	}
+
+	[Fact]
+	public void TheDeviceIdDemoShowsTheZeroIdOptedOutAndTheIdAgainOptedIn()
+	{
+		GameHost.NewWorld();
+		var demo = new GameObject("OpenUDID").AddComponent<Cshp_Demo_OpenUDID>();
+		Host.Frame();
+		var text = demo.gameObject.guiText;
+		string id = text.text.Substring(text.text.LastIndexOf(' ') + 1);
+		string zero = new string('0', 40);
+		Assert.NotEqual(zero, id);
+		Host.PressGuiButton("Set Opt Out, then Get Value");
+		Host.Frame();
+		Assert.Equal("My iOS Device's Open UDID after opting out:   " + zero, text.text);
+		Host.PressGuiButton("Set Dont Opt Out, then Get Value");
+		Host.Frame();
+		Assert.Equal("My iOS Device's Open UDID after opting in:   " + id, text.text);
+	}
 }

@@ -1,5 +1,6 @@
 // The host's part of a play session: the objects the engine's first scene and the default car
 // prefab would hold, built in code. Shared by the example and the tests.
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -31,7 +32,8 @@ public static class GameHost
 	public static GameObject Boot()
 	{
 		var start = new GameObject("DataModel");
-		start.AddComponent<GarageManager>();
+		// The shop's items that the game ships.
+		start.AddComponent<GarageManager>().items = new List<string> { "CarBolt", "CarAstar", "DiskSport", "ColorRed", "UpgradeTurbo" };
 		start.AddComponent<DataModel>();
 		Host.Frame();
 		return start;

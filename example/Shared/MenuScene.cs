@@ -47,7 +47,7 @@ public class MenuScene
 		Add<GUIWaiter>(menu, "Waiter");
 		Add<ChangePlayerName>(menu, "NamePrompt");
 		Add<VipWindowController>(menu, "Vip");
-		Add<RateMeController>(menu, "RateMe");
+		Add<RateMeController>(menu, "RateMe").storeUrl = "market://details?id=example.studio.racer";
 		MoneyManager money = Add<MoneyManager>(menu, "Money");
 		money.productIds = new[] { GoldPack };
 		money.goldAmounts = new[] { 5000 };

@@ -106,6 +106,7 @@ public static class RaceScene
 		music.songs = new[] { new AudioClip { name = "menu" }, new AudioClip { name = "gameplay" } };
 		Camera = Child(Root, "Main Camera").AddComponent<CamSmoothFollow>();
 		Camera.gameObject.AddComponent<Camera>();
+		Camera.tag = "MainCamera";
 
 		RegisterCarLOD(DataModel.Inventory.CurrentCar.id);
 		Manager = Child(Root, "GamePlayManager").AddComponent<GamePlayManager>();

@@ -12,7 +12,7 @@ public static class ShopScene
 	public static ScrollViewLoader Items;
 	public static CarPropsSliderVisuals Stats;
 	public static cameraOrbitGarage Orbit;
-	public static Showable Gui;
+	public static Showable Gui, TabsPanel;
 
 	// A second car and a part of each kind under Resources "Garage/<Kind>/<id>", listed by the start object's
 	// GarageManager, and the windows a purchase may open.
@@ -25,7 +25,6 @@ public static class ShopScene
 		Part<DiskBuyableItemView>(BuyableItemType.Disk, "Sport", "Sport rims", 200, 1).disk = Host.NewPrefab("Rim").transform;
 		Part<ColorBuyableItemView>(BuyableItemType.Color, "Red", "Red paint", 100, 1).color = Color.red;
 		Part<UpgradeBuyableItemView>(BuyableItemType.Upgrade, "Turbo", "Turbo", 300, 5);
-		GarageManager.Instance.items = new List<string> { "CarBolt", "CarAstar", "DiskSport", "ColorRed", "UpgradeTurbo" };
 		Window("NotEnoughMoney");
 		var noLevel = Window("NoLevelWindow");
 		noLevel.AddComponent<WindowNoLevel>().label = noLevel.AddComponent<UILabel>();
@@ -77,7 +76,9 @@ public static class ShopScene
 
 		var garage = Add<GarageCarController>(root, "Podium");
 		var camera = Add<Camera>(root, "Camera");
-		camera.transform.rotation = Quaternion.Euler(10, 0, 0);
+		// At rest facing the podium from yaw 180, so the drag range never wraps past 0/360.
+		camera.transform.rotation = Quaternion.Euler(10, 180, 0);
+		camera.tag = "MainCamera";
 		camera.transform.position = camera.transform.rotation * new Vector3(0, 0, -20);
 		Orbit = camera.gameObject.AddComponent<cameraOrbitGarage>();
 		Orbit.target = garage.transform;
@@ -116,10 +117,11 @@ public static class ShopScene
 
 		var show = Add<TestShow>(root, "ListPanels");
 		show.showables = new[] { Panel(root, "ListPanel", shown, hidden) };
-		show.hidables = new Showable[0];
+		// The tabs slide away while a list is open.
+		show.hidables = new[] { TabsPanel = Panel(root, "Tabs", shown, hidden) };
 		foreach (BuyableItemType type in System.Enum.GetValues(typeof(BuyableItemType)))
 		{
-			var tab = Add<ScrollViewLoaderClick>(root, type + "Tab");
+			var tab = Add<ScrollViewLoaderClick>(TabsPanel.gameObject, type + "Tab");
 			tab.scrollViewLoader = Items;
 			tab.itemType = type;
 			tab.showBuyable = show;

@@ -151,8 +151,9 @@ public class GameServer
         switch (path)
         {
             case "/api/register":
-                Answer(context, 200, new { new_uid = !Saves.ContainsKey(uid) });
+                bool newUid = !Saves.ContainsKey(uid);
                 Registered.Add(uid);
+                Answer(context, 200, new { new_uid = newUid });
                 return;
             case "/api/save":
                 if (!form.TryGetValue("payload", out string payload))

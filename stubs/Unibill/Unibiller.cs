@@ -6,7 +6,6 @@ public static class Unibiller
     static bool payNext;
 
     public static event Action<PurchasableItem> onPurchaseCompleteEvent;
-    public static event Action<PurchasableItem> onPurchaseFailed;
 
     public static PurchasableItem GetPurchasableItemById(string planId)
     {
@@ -18,13 +17,8 @@ public static class Unibiller
         PurchasableItem item = GetPurchasableItemById(purchasableId);
         bool paid = payNext;
         payNext = false;
-        if (paid)
-        {
-            if (onPurchaseCompleteEvent != null)
-                onPurchaseCompleteEvent(item);
-        }
-        else if (onPurchaseFailed != null)
-            onPurchaseFailed(item);
+        if (paid && onPurchaseCompleteEvent != null)
+            onPurchaseCompleteEvent(item);
     }
 
     public static void HostPayNext(bool paid)

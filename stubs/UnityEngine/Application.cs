@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform { get { return Host.platform; } }
         public static string loadedLevelName { get; internal set; } = "";
-        public static bool isEditor { get { return false; } }
 
         public static string persistentDataPath
         {

@@ -207,6 +207,8 @@ namespace UnityEngine
             }
             StepCoroutines();
             Broadcast("LateUpdate");
+            Broadcast("OnGUI");
+            GUILayout.pressed.Clear();
             endOfFrame = true;
             StepCoroutines();
             endOfFrame = false;

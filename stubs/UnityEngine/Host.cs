@@ -40,6 +40,7 @@ namespace UnityEngine
             Application.loadedLevelName = "";
             OpenedUrls.Clear();
             QuitCalled = false;
+            GUILayout.pressed.Clear();
             Unibiller.HostPayNext(false);
             PlayerPrefs.Reload();
         }
@@ -83,6 +84,12 @@ namespace UnityEngine
         {
             if (Input.held.Remove(k))
                 Input.up.Add(k);
+        }
+
+        // GUILayout.Button(text) answers true in the next frame's OnGUI.
+        public static void PressGuiButton(string text)
+        {
+            GUILayout.pressed.Add(text);
         }
     }
 }

@@ -27,27 +27,5 @@ namespace UnityEngine
         public static Vector3 acceleration { get { return Host.acceleration; } }
         public static int touchCount { get { return Host.touches.Length; } }
         public static Touch[] touches { get { return Host.touches; } }
-
-        public static Touch GetTouch(int index)
-        {
-            return touches[index];
-        }
-
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-
-        public static bool GetMouseButton(int button)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return false;
-        }
     }
 }

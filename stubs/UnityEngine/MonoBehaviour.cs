@@ -10,11 +10,6 @@ namespace UnityEngine
         internal bool started;
         internal bool enableCalled;
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Begin(routine, null);

@@ -13,7 +13,7 @@ namespace UnityEngine
                 foreach (GameObject go in Engine.objects)
                     if (go.live)
                         foreach (Component c in go.components)
-                            if (c is Camera cam && cam.enabled)
+                            if (c is Camera cam && cam.enabled && go.tag == "MainCamera")
                                 return cam;
                 return null;
             }
@@ -33,10 +33,6 @@ namespace UnityEngine
             float depth = p.z == 0f ? 1e-6f : p.z;
             float t = depth * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
             return new Vector3(Screen.width * rect.x + w * 0.5f * (1f + p.x / (t * w / h)), Screen.height * rect.y + h * 0.5f * (1f + p.y / t), p.z);
-        }
-
-        public void Render()
-        {
         }
     }
 
@@ -293,6 +289,9 @@ namespace UnityEngine
 
     public static class GUILayout
     {
+        // The texts of the buttons the host pressed for this frame's OnGUI.
+        internal static readonly HashSet<string> pressed = new HashSet<string>();
+
         public static void BeginArea(Rect screenRect)
         {
         }
@@ -303,11 +302,7 @@ namespace UnityEngine
 
         public static bool Button(string text)
         {
-            return false;
-        }
-
-        public static void Label(string text)
-        {
+            return pressed.Contains(text);
         }
     }
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -14,6 +13,5 @@ namespace UnityEngine
         public Vector3 point;
         public Vector3 normal;
         public Collider thisCollider;
-        public Collider otherCollider;
     }
 }

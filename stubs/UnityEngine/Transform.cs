@@ -30,12 +30,6 @@ namespace UnityEngine
             set { localScl = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRot.eulerAngles; }
-            set { localRot = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return parentTransform is null ? localPos : parentTransform.TransformPoint(localPos); }
@@ -112,12 +106,6 @@ namespace UnityEngine
                 parent.children.Add(this);
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray())
-                child.parent = null;
-        }
-
         public Transform Find(string name)
         {
             Transform t = this;
@@ -155,11 +143,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulerAngles)
         {
             Rotate(eulerAngles.x, eulerAngles.y, eulerAngles.z);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position = position + rotation * translation;
         }
 
         public Vector3 TransformPoint(Vector3 position)

@@ -1,6 +1,8 @@
-// Stand-in for the engine's WWW and WWWForm: real HTTP through System.Net.Http on a background task.
+// Stand-in for the engine's WWW and WWWForm: real HTTP through System.Net.Http on a background task,
+// and the engine's cache of downloads by url and version, a file each under persistentDataPath.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -19,7 +21,15 @@ namespace UnityEngine
         {
         }
 
-        public WWW(string url, WWWForm form)
+        public WWW(string url, WWWForm form) : this(url, form, null)
+        {
+        }
+
+        WWW()
+        {
+        }
+
+        WWW(string url, WWWForm form, string cacheFile)
         {
             Task.Run(async () =>
             {
@@ -31,6 +41,8 @@ namespace UnityEngine
                     data = await response.Content.ReadAsByteArrayAsync();
                     if (!response.IsSuccessStatusCode)
                         failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    else if (cacheFile != null)
+                        File.WriteAllBytes(cacheFile, data);
                 }
                 catch (Exception e)
                 {
@@ -42,9 +54,16 @@ namespace UnityEngine
 
         public bool isDone { get { return done; } }
         public string error { get { return done ? failure : null; } }
-        public byte[] bytes { get { return done ? data : new byte[0]; } }
         public string text { get { return done ? Encoding.UTF8.GetString(data) : ""; } }
+        // The bytes are not read: a bundle's objects are those the host registered in Resources by name.
         public AssetBundle assetBundle { get { return done && failure == null ? new AssetBundle() : null; } }
+
+        // Served from the file kept for this url and version, or downloaded into it.
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            string file = Path.Combine(Application.persistentDataPath, Uri.EscapeDataString(url) + "." + version);
+            return File.Exists(file) ? new WWW { data = File.ReadAllBytes(file), done = true } : new WWW(url, null, file);
+        }
 
         public static string EscapeURL(string s)
         {
@@ -59,11 +78,6 @@ namespace UnityEngine
         public void AddField(string fieldName, string value)
         {
             fields.Add(new KeyValuePair<string, string>(fieldName, value));
-        }
-
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
         }
     }
 }
