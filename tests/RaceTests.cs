@@ -244,7 +244,7 @@ public class RaceTests
 		RaceScene.Exit.SendMessage("OnClick");
 		Assert.Equal(RaceState.Aborted, race.Status);
 		Host.Frames(60);
-		DataModel.RaceManager.StartRace();
+		RaceScene.StartRace(Race.pickRaceMode);
 		Assert.Equal(RaceState.Aborted, race.Status);
 		Assert.Equal(gold, (int)DataModel.PlayerInfo.Gold);
 	}
