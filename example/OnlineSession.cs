@@ -34,13 +34,17 @@ public static class OnlineSession
 		OnlineScene.AddMenu();
 		OnlineScene.WaitFor(() => Reward() != null && DataModel.RaceManager.bestStats.All(s => s.saved));
 		var rewards = new List<string>();
-		// One reward window a ping: the next ping shows the reward that waits.
-		for (var reward = Reward(); reward != null; OnlineScene.WaitFor(() => (reward = Reward()) != null, 2))
+		for (var reward = Reward(); reward != null; reward = Reward())
 		{
 			rewards.Add(reward.label.text);
 			reward.transform.Find("Ok").SendMessage("OnClick");
 			Host.Frames(2);
-			UnityEngine.Object.FindObjectOfType<PingManager>().Ping();
+			// One reward window a ping: the next ping shows a reward that waits.
+			if (PingManager.rewards.Count > 0)
+			{
+				UnityEngine.Object.FindObjectOfType<PingManager>().Ping();
+				OnlineScene.WaitFor(() => Reward() != null);
+			}
 		}
 		Console.WriteLine("Server rewards: " + string.Join(" then ", rewards) + " gold, one window a ping; gold " + gold + " -> " + player.Gold);
 
