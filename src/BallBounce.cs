@@ -20,7 +20,7 @@ public class BallBounce : MonoBehaviour
 	void FixedUpdate()
 	{
 		float dt = Time.fixedDeltaTime * timescale;
-		float springForce = -9.81f * dt;
+		float springForce = -9.81f;
 		if ( py	< ground ) 
 		{
         	// Below ground, an upward spring pushes back in proportion to the penetration depth.

@@ -56,8 +56,10 @@ public class CarCollideJoint : MonoBehaviour {
             rigidbody.velocity = fvect;
         }
 
-        // Any behaviour other than CCnone hands the car over to the police AI and removes it from
-        // the traffic generator.
+        // Without a MobCar only the joint goes. Any behaviour other than CCnone hands the car over
+        // to the police AI and removes it from the traffic generator.
+        if (mc == null)
+            return;
         if (mc.behaviour != MobCar.Behaviour.CCnone)
         {
 

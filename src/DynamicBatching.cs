@@ -108,12 +108,17 @@ public class DynamicBatchingItem {
         attributes |= (mesh.boneWeights.Length > 0) ? ((int)AttributeMask.BoneWeights) : 0;
         attributes |= (mesh.bindposes.Length > 0) ? ((int)AttributeMask.Bindposes) : 0;
 
-        bool finishedSegmentation = false;
+        bool finishedSegmentation = mesh.triangles.Length == 0;
         int offsetIndex = 0;
         Vector3 oldScale = root.transform.localScale;
-        // Scale is reset before the children are created and multiplied into the positions
-        // instead, so the result looks the same.
+        // Scale is reset before the children are created and multiplied into the positions, and
+        // into the children already there, instead, so the result looks the same.
         root.transform.localScale = Vector3.one;
+        foreach (Transform child in root.transform)
+        {
+            child.localPosition = Vector3.Scale(child.localPosition, oldScale);
+            child.localScale = Vector3.Scale(child.localScale, oldScale);
+        }
         List<GameObject> toReturn = new List<GameObject>();
         int segmentNum = 0;
 
@@ -165,7 +170,8 @@ public class DynamicBatchingItem {
             Vector3[] normals = ((attributes & (int)AttributeMask.Normals) != 0) ? new Vector3[vertCount] : null;
             Vector4[] tangents = ((attributes & (int)AttributeMask.Tangents) != 0) ? new Vector4[vertCount] : null;
             BoneWeight[] weights = ((attributes & (int)AttributeMask.BoneWeights) != 0) ? new BoneWeight[vertCount] : null;
-            Matrix4x4[] bindposes = ((attributes & (int)AttributeMask.Bindposes) != 0) ? new Matrix4x4[vertCount] : null;
+            // Bind poses are one a bone, not one a vertex, so they are kept whole.
+            Matrix4x4[] bindposes = ((attributes & (int)AttributeMask.Bindposes) != 0) ? mesh.bindposes : null;
 
             foreach (KeyValuePair<int, int> kvp in lookup)
             {
@@ -188,8 +194,6 @@ public class DynamicBatchingItem {
                     tangents[kvp.Value] = mesh.tangents[kvp.Key];
                 if ((attributes & (int)AttributeMask.BoneWeights) != 0)
                     weights[kvp.Value] = mesh.boneWeights[kvp.Key];
-                if ((attributes & (int)AttributeMask.Bindposes) != 0)
-                    bindposes[kvp.Value] = mesh.bindposes[kvp.Key];
             }
 
             if ((attributes & (int)AttributeMask.Positions) != 0)

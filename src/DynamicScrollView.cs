@@ -24,7 +24,9 @@ public class DynamicScrollView : MonoBehaviour
     {
         foreach (var currentItem in currentItems)
         {
-            // Destroy is deferred to the end of the frame, so the objects remain until then.
+            // Destroy is deferred to the end of the frame, so the objects are taken out of the grid
+            // first, or it would lay them out with the new ones.
+            currentItem.transform.parent = null;
             Destroy(currentItem.gameObject);
         }
 
@@ -48,7 +50,7 @@ public class DynamicScrollView : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             var obj = scrollDelegate.ObjectAtIndex(i);
-			obj.SetParent( grid.gameObject );
+			if ( grid != null ) obj.SetParent( grid.gameObject );
             currentItems.Add(obj);
         }
 

@@ -30,9 +30,9 @@ public class EldenexSettings : MonoBehaviour
         Restore();
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
-        // Settings are applied and saved when the menu is destroyed.
+        // Settings are applied and saved when the menu is hidden or destroyed.
         Apply();
     }
 
@@ -96,11 +96,10 @@ public class EldenexSettings : MonoBehaviour
         // Written by Save in this order.
         distance.Value = float.Parse(props[0]);
         time.Value = float.Parse(props[1]);
-	    // These fields use int.Parse, so the saved values must be whole, e.g. "12.5" throws
-	    // FormatException.
+	    // The star count is saved whole; traffic density and speed may be fractional, e.g. "12.5".
 	    copsStars.Value = int.Parse( props[2] );
-	    trafficDensity.Value = int.Parse( props[3] );
-	    trafficSpeed.Value = int.Parse( props[4] );
+	    trafficDensity.Value = float.Parse( props[3] );
+	    trafficSpeed.Value = float.Parse( props[4] );
 	    cops.value = bool.Parse( props[5] );
     }
 }

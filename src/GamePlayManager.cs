@@ -368,8 +368,9 @@ public class GamePlayManager : MonoBehaviour {
 	
 	void ActivateSloMo(bool val)
 	{
-		// A call that repeats the current state does nothing.
-		if(val==sloMoActive)
+		// Slowing down again while slowed does nothing; a return to normal speed always runs, since
+		// the slow-down's OnComplete clears sloMoActive with time still slowed.
+		if(val && sloMoActive)
 			return;
 		sloMoActive=true;
 		

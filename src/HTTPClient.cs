@@ -157,7 +157,7 @@ public class HTTPClient
             if (!result.HasError)
             {
                 var dict = Json.Deserialize(result.value) as Dictionary<string, object>;
-                if (dict.ContainsKey("token"))
+                if (dict != null && dict.ContainsKey("token"))
                     token = (string)dict["token"];
             }
             callback(token);

@@ -21,6 +21,7 @@ public class HighScoresBestSenders : MonoBehaviour
             GameServerClient.PushHighscore(req, (int) highScore, userInformation, (result) =>
             {
                 stat.saved = result;
+                DataModel.RaceManager.SaveLocal ();
             } );
 
             mustSave = true;

@@ -55,8 +55,7 @@ public class LevelManager : MonoBehaviour
             if (levelUpGui != null)
                 levelUpGui.SetLevel(nextLevel.level, nextLevel.exp, playerInfo.Exp, nextNextLevel.exp, true, true);
         }
-
-        if (levelUpGui != null)
+        else if (levelUpGui != null)
             levelUpGui.SetLevel(currentLevel.level, currentLevel.exp, playerInfo.Exp, nextLevel.exp, false);
     }
 

@@ -41,7 +41,7 @@ public class EldenexSettingsActions : MonoBehaviour
         Restore();
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         Apply();
     }

@@ -100,7 +100,7 @@ public class PickGenerator : MonoBehaviour
         element.pickRaceMode = pickRaceMode;
 
         var missionDescription = GetMissionDescription(element.pickRaceMode);
-        element.TitleLabel.text = missionDescription.TitleKey;
+        element.TitleLabel.text = Localization.Get(missionDescription.TitleKey);
         element.DescriptionLabel.text = Localization.Get(missionDescription.DescriptionKey);
         
         element.DifficultyLine.SetDifficulty(element.pickRaceMode.difficultyStars);

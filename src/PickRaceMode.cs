@@ -76,14 +76,14 @@ public class PickRaceMode
         {
             race.missionType = Constants.MissionType.TimeTrial;
         }
-        if ( race.missionType == Constants.MissionType.FreeRide )
-        {
-            race.kilometers = 15;
-        }
         // A weighted index 0 to 12, times 3 plus 5, gives 5 to 41 km; 20 and 23 km weigh most.
         race.kilometers = new[] {6, 6, 6, 8, 10, 12, 12, 8, 8, 6, 6, 6, 6}.GetRandom()*3 + 5;
         // The float Range adds up to one extra kilometre, e.g. 23 to 24.
         race.kilometers = UnityEngine.Random.Range(race.kilometers, race.kilometers + 1);
+        if ( race.missionType == Constants.MissionType.FreeRide )
+        {
+            race.kilometers = 15;
+        }
         // Picks uniformly, assuming RaceMap values run from 0 without gaps.
         race.track = (RaceMap)UnityEngine.Random.Range( 0, Enum.GetValues( typeof( RaceMap ) ).Length );
         race.trafficSpeed = 45;

@@ -118,8 +118,8 @@ public class PlayerInfo : SaveableClass {
 
     public ObscuredInt Cash {
         get { return cash; }
-        // Cash changes raise no event and are not marked for saving.
-        set { cash = value; }
+        // Cash changes raise no event but are marked for saving.
+        set { cash = value; MarkAsChanged(); }
     }
 
     public bool PaidOnce {

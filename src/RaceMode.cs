@@ -34,11 +34,14 @@ public class RaceMode : MonoBehaviour
     {
         pickRace = race;
         // Traffic is set before the FreeRide return, so free rides use it too.
-        TrafficGenerator.instance.TrafficDensity = race.trafficDensity;
-        TrafficGenerator.instance.TrafficSpeed = race.trafficSpeed;
-        if (pickRace.copsEnabled)
+        if (race != null)
         {
-            GamePlayManager.instance.SetPursuitLevel(race.pursuitLevel);
+            TrafficGenerator.instance.TrafficDensity = race.trafficDensity;
+            TrafficGenerator.instance.TrafficSpeed = race.trafficSpeed;
+            if (pickRace.copsEnabled)
+            {
+                GamePlayManager.instance.SetPursuitLevel(race.pursuitLevel);
+            }
         }
 
         if (race == null || race.missionType == Constants.MissionType.FreeRide )
@@ -86,7 +89,7 @@ public class RaceMode : MonoBehaviour
     void OnDestroy()
     {
         // Reads the static Race.pickRaceMode, not the pickRace passed to Init.
-        var userActions = Race.pickRaceMode.userAction;
+        var userActions = Race.pickRaceMode == null ? null : Race.pickRaceMode.userAction;
         if (userActions == null)
         {
             return;

@@ -98,7 +98,7 @@ public class cameraOrbitGarage : MonoBehaviour {
                     // While dragging, the range is wider than the spring-back range. With init 0
                     // and limits 10, x may reach -20..20 and on release eases back to -10..10 over
                     // 0.7 s.
-                    y = Mathf.Clamp(y, initY - yMinLimit / 2, initY + yMaxLimit * 2);
+                    y = Mathf.Clamp(y, initY - yMinLimit * 2, initY + yMaxLimit * 2);
                     x = Mathf.Clamp(x, initX - xMinLimit * 2, initX + xMaxLimit * 2);
                 }
             }
@@ -146,7 +146,7 @@ public class cameraOrbitGarage : MonoBehaviour {
 
     [ContextMenu("jump")]
     public void Jump() {
-        StartCoroutine("JumpRight");
+        StartCoroutine("JumpRight", 0f);
     }
 
     /// <summary>

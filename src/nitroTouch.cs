@@ -68,17 +68,14 @@ public class nitroTouch : MonoBehaviour
 
     void Update()
     {
-        // Polling the key every frame overwrites the touch input, so a held button is cancelled on
-        // the next frame unless Shift is down.
-        if (Input.GetKey(KeyCode.LeftShift))
+        // Left Shift presses and releases the button, so a held touch is left as it is.
+        if (Input.GetKeyDown(KeyCode.LeftShift))
         {
-            usage = true;
-            LocalPlayer.instance.userInput.NitroInput = true;
+            OnFingerDown(null);
         }
-        else
+        else if (Input.GetKeyUp(KeyCode.LeftShift))
         {
-            usage = false;
-            LocalPlayer.instance.userInput.NitroInput = false;
+            OnFingerUp(null);
         }
 
         if (usage)
