@@ -21,6 +21,9 @@ public class EffectsTests
 		var road = Mat("Road");
 		var big = EffectsScene.MeshObject("Big", root.transform, EffectsScene.Grid(15), road, Vector3.zero);
 		var scaled = EffectsScene.MeshObject("Scaled", root.transform, EffectsScene.Grid(2), road, Vector3.zero);
+		// A skinned mesh keeps its one bind pose; a small part under the scaled one keeps its size.
+		scaled.GetComponent<MeshFilter>().sharedMesh.bindposes = new Matrix4x4[1];
+		var part = EffectsScene.MeshObject("Part", scaled.transform, EffectsScene.Grid(2), road, new Vector3(1, 0, 1));
 		scaled.transform.localScale = new Vector3(2, 1, 3);
 		var small = EffectsScene.MeshObject("Small", root.transform, EffectsScene.Grid(2), road, Vector3.zero);
 		DynamicBatching.Batch(root);
@@ -43,7 +46,11 @@ public class EffectsTests
 		}
 		Assert.Equal(15 * 15 * 2, triangles);
 		Near(Vector3.one, scaled.transform.localScale);
-		Assert.Contains(new Vector3(4, 0, 6), scaled.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh.vertices);
+		Mesh baked = scaled.transform.Find("DynamicBatching0").GetComponent<MeshFilter>().sharedMesh;
+		Assert.Contains(new Vector3(4, 0, 6), baked.vertices);
+		Assert.Single(baked.bindposes);
+		Near(new Vector3(2, 0, 3), part.transform.localPosition);
+		Assert.Contains(new Vector3(4, 0, 6), part.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh.vertices);
 		Assert.NotNull(small.GetComponent<MeshFilter>());
 		Assert.Equal(0, small.transform.childCount);
 	}
@@ -90,9 +97,12 @@ public class EffectsTests
 		var bounce = ball.AddComponent<BallBounce>();
 		float squash = 0;
 		bool squashed = false;
+		int landed = 0;
 		for (int i = 0; i < 1000 && !(bounce.vel > 0 && bounce.py > 0.1f); i++)
 		{
 			Host.Frame(0.02f);
+			if (landed == 0 && bounce.py < 0)
+				landed = i + 1;
 			Assert.True(ball.transform.position.y >= 0);
 			// The modifier stays on for one frame after the squash ends.
 			Assert.Equal(stretch.amount < 0 || squashed, modifier.enabled);
@@ -100,6 +110,8 @@ public class EffectsTests
 			squash = Mathf.Min(squash, stretch.amount);
 		}
 		Assert.True(bounce.vel > 0 && squash < -0.05f, "bounced " + bounce.vel + ", squash " + squash);
+		// A fall of 1 m under gravity takes 0.45 s.
+		Assert.InRange(landed * 0.02f, 0.44f, 0.5f);
 		Assert.Equal(0f, stretch.amount);
 		Assert.False(modifier.enabled);
 		Assert.Equal(bounce.py, ball.transform.position.y);

@@ -87,6 +87,11 @@ public class FinishTests
 		Assert.Null(Shown<FinishWindowManager>());
 		Host.Frames(62);
 		Assert.NotNull(Shown<FinishWindowManager>());
+
+		// Without a mission the mission panel hides.
+		global::Race.pickRaceMode = null;
+		Mode.Init(null);
+		Assert.False(Mode.root.activeSelf);
 	}
 
 	[Fact]
@@ -179,6 +184,13 @@ public class FinishTests
 		Assert.Equal(race.Gold.ToString(), counters.moneyCounter.label.text);
 		Assert.Equal(((int)race.PointsWithBonus).ToString(), counters.pointsCounter.label.text);
 		Assert.Equal(gold + race.Gold, (int)DataModel.PlayerInfo.Gold);
+
+		// Built again, the rows are laid out from the first place with none of the old ones left.
+		var rows = Object.FindObjectOfType<DynamicScrollView>();
+		rows.Init();
+		Assert.Equal(Vector3.zero, rows.currentItems[0].transform.localPosition);
+		Host.Frame();
+		Assert.Equal(8, rows.grid.transform.childCount);
 	}
 
 	[Fact]
@@ -206,12 +218,16 @@ public class FinishTests
 	{
 		int gold;
 		Finished(out gold);
+		var bar = Shown<LevelUpGUI>();
+		float atLevelUp = -1;
+		DataModel.PlayerInfo.ExpChanged += p => atLevelUp = bar.slider.value;
 		Host.Frames(200);
+		// The bar fills from where it stood, and not at once to the old level's end.
+		Assert.Equal(0f, atLevelUp);
 		// Two stars of a two-star mission: 2 * (50 + 2 * 25) = 200, then + 200 * 1.2 for pursuit level 2.
 		Assert.Equal(440, DataModel.PlayerInfo.Exp);
 		Assert.Equal(2, DataModel.PlayerInfo.Level);
 		Host.Frames(200);
-		var bar = Shown<LevelUpGUI>();
 		Assert.Equal("Level 2", bar.label.text);
 		Assert.Equal(0.6f, bar.slider.value, 2);
 		Assert.True(Shown<FinishWindowManager>().LevelUpVfx.activeSelf);

@@ -147,7 +147,7 @@ public class MissionTests
 		Number(menu, "distance").Value = 12;
 		Number(menu, "time").Value = 90;
 		Number(menu, "copsStars").Value = 3;
-		Number(menu, "trafficDensity").Value = 50;
+		Number(menu, "trafficDensity").Value = 50.5f;
 		Number(menu, "trafficSpeed").Value = 60;
 		Number(menu, "ActionValue0").Value = 7;
 		settings.timeTrial.value = true;
@@ -157,18 +157,29 @@ public class MissionTests
 
 		var custom = PickRaceMode.createdRandom;
 		Assert.Equal(Constants.MissionType.TimeTrial, custom.missionType);
-		Assert.Equal(new[] { 12f, 90, 3, 50, 60 }, new[] { custom.kilometers, custom.time, custom.pursuitLevel, custom.trafficDensity, custom.trafficSpeed });
+		Assert.Equal(new[] { 12f, 90, 3, 50.5f, 60 }, new[] { custom.kilometers, custom.time, custom.pursuitLevel, custom.trafficDensity, custom.trafficSpeed });
 		Assert.True(custom.copsEnabled);
 		Assert.Equal(7, PickRaceMode.CreateRandom().userAction[0].requirement);
 
 		menu = MissionScene.SettingsMenu();
 		Assert.Equal(12, Number(menu, "distance").Value);
 		Assert.Equal(3, Number(menu, "copsStars").Value);
+		Assert.Equal(50.5f, Number(menu, "trafficDensity").Value);
 		Assert.Equal(7, Number(menu, "ActionValue0").Value);
 		Assert.True(menu.GetComponent<EldenexSettings>().cops.value);
 
 		Host.Frames(150);
 		Assert.Same(custom, Pins().OfType<MapPickElementRandom>().Last().pickRaceMode);
+		Assert.Equal("Time Trial", Pins().OfType<MapPickElementRandom>().Last().TitleLabel.text);
+
+		// Hidden and shown again, the menu keeps and applies what was set since.
+		Number(menu, "distance").Value = 20;
+		Number(menu, "ActionValue0").Value = 9;
+		menu.SetActive(false);
+		menu.SetActive(true);
+		Assert.Equal(new[] { 20f, 9 }, new[] { Number(menu, "distance").Value, Number(menu, "ActionValue0").Value });
+		Assert.Equal(20f, PickRaceMode.createdRandom.kilometers);
+		Assert.Equal(9, PickRaceMode.CreateRandom().userAction[0].requirement);
 	}
 
 	[Fact]

@@ -97,10 +97,16 @@ public class OnlineTests : IDisposable
 		DataModel.RaceManager.FinishRace();
 		var best = DataModel.RaceManager.BestResultForMap("Desert_DAY");
 		Assert.True(OnlineScene.WaitFor(() => best.saved));
+		// Kept on the device, so the next start sends none again.
+		var kept = new RaceManager();
+		kept.LoadFromLocal();
+		Assert.True(kept.BestResultForMap("Desert_DAY").saved);
 		Assert.Equal((int)(float)race.Points, server.Highscores["Desert_DAY"].highscore);
 
 		Application.LoadLevel("StartMenu");
 		Assert.True(OnlineScene.WaitFor(() => DataModel.RaceManager.bestStats.All(s => s.saved)));
+		kept.LoadFromLocal();
+		Assert.All(kept.bestStats, s => Assert.True(s.saved));
 
 		List<object> list = null;
 		GameServerClient.LoadHighscores(r => list = (Json.Deserialize(r.value) as Dictionary<string, object>)["highscore"] as List<object>);

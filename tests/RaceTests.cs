@@ -3,12 +3,12 @@ using Xunit;
 
 public class RaceTests
 {
-	static Race Start(Constants.ControllType controls = Constants.ControllType.ACC)
+	static Race Start(Constants.ControllType controls = Constants.ControllType.ACC, System.Action<GameObject> extra = null)
 	{
 		GameHost.NewWorld();
 		GameHost.Boot();
 		Constants.Default.controllType = controls;
-		RaceScene.Extra = null;
+		RaceScene.Extra = extra;
 		RaceScene.TrafficPrefabs.Clear();
 		RaceScene.CopPrefabs.Clear();
 		PauseManager.setPause(false, true);
@@ -78,6 +78,24 @@ public class RaceTests
 		Host.Frames(300);
 		Assert.False(LocalPlayer.instance.userInput.NitroInput);
 		Assert.Equal(1f, RaceScene.Control.currentSpeed, 3);
+		Host.ReleaseKey(KeyCode.LeftShift);
+
+		// A held nitro button keeps nitro on, with its sound, until it is let go.
+		Start();
+		var sound = RaceScene.Control.GetComponent<CarSound>().nitroSound;
+		FingerGestures.HostFingerDown(RaceScene.Nitro.gameObject);
+		Host.Frames(30);
+		Assert.True(LocalPlayer.instance.userInput.NitroInput && sound.isPlaying);
+		Assert.Equal(0.9f, RaceScene.Nitro.Bar.fillAmount, 2);
+		FingerGestures.HostFingerUp(RaceScene.Nitro.gameObject);
+		Assert.False(LocalPlayer.instance.userInput.NitroInput || sound.isPlaying);
+
+		// A car without nitro ignores Left Shift.
+		Start(Constants.ControllType.KEYS, root => Resources.Load<GameObject>(AssetsLoader.GetFileName("CarAstarLOD", AssetsLoader.GetItemDirectory("CarAstar"))).GetComponent<CarSettings>().hasNitro = false);
+		Host.PressKey(KeyCode.LeftShift);
+		Host.Frames(30);
+		Assert.False(LocalPlayer.instance.userInput.NitroInput);
+		Assert.Equal("nitro_disabled", RaceScene.Nitro.ssprite.spriteName);
 		Host.ReleaseKey(KeyCode.LeftShift);
 
 		// Tilt steers when the controls are set to the accelerometer.
@@ -175,8 +193,11 @@ public class RaceTests
 		Assert.Equal(RaceState.Killed, race.Status);
 		Assert.Equal(700, (int)DataModel.PlayerInfo.Gold);
 		DataModel.PlayerInfo.Gold = 5000;
+		// Minutes on the offer: the slow motion has run its course, and the revive still ends it.
+		Host.Frames(600, 1f);
 		RaceScene.ReviveGold.SendMessage("OnClick");
 		Host.Frames(330);
+		Assert.Equal(1f, Time.timeScale, 3);
 		Wreck();
 		Host.Frame();
 		RaceScene.ReviveGold.SendMessage("OnClick");
