@@ -91,7 +91,7 @@ public class RaceTests
 		Assert.False(LocalPlayer.instance.userInput.NitroInput || sound.isPlaying);
 
 		// A car without nitro ignores Left Shift.
-		Start(Constants.ControllType.KEYS, root => Resources.Load<GameObject>(AssetsLoader.GetFileName("CarAstarLOD", AssetsLoader.GetItemDirectory("CarAstar"))).GetComponent<CarSettings>().hasNitro = false);
+		Start(Constants.ControllType.KEYS, root => GarageManager.Instance.GetCarLOD("CarAstar", lod => lod.GetComponent<CarSettings>().hasNitro = false));
 		Host.PressKey(KeyCode.LeftShift);
 		Host.Frames(30);
 		Assert.False(LocalPlayer.instance.userInput.NitroInput);
