@@ -1,4 +1,4 @@
-// The session's part for the effects jobs: a level's meshes batched, and the scene effects running a little.
+// The session's part for the effects: a level's meshes batched, and the scene effects running a little.
 using System;
 using System.Linq;
 using UnityEngine;

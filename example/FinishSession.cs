@@ -1,4 +1,4 @@
-// The session's part for the finish jobs: a distance mission driven to its end, its finish window's
+// The session's part for the finish: a distance mission driven to its end, its finish window's
 // rows, stars, gold and experience, the doubling by video, and the map's best result.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The session's part for the menu jobs: windows and the back key, the name, options, gold, services and free plays.
+// The session's part for the menu: windows and the back key, the name, options, gold, services and free plays.
 using System;
 using ME;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The session's part for the mission jobs: the map's pins, random missions, the custom race settings, and the
+// The session's part for the missions: the map's pins, random missions, the custom race settings, and the
 // current star mission picked (its window open: the race starts from there).
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The session's part for the online jobs: the stand-in game server, registration and profile, cloud save and
+// The session's part for the online services: the stand-in game server, registration and profile, cloud save and
 // restore, highscores, server rewards, the new assets check and a server answering errors.
 using System;
 using System.Collections.Generic;

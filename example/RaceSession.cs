@@ -1,4 +1,4 @@
-// The session's part for the race jobs: the picked mission started, driven with the keys, crashed,
+// The session's part for the race: the picked mission started, driven with the keys, crashed,
 // revived, paused and resumed, and left (aborted).
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The session's part for the shop jobs: the car shop with the host's items, a part bought, a car refused.
+// The session's part for the shop: the car shop with the host's items, a part bought, a car refused.
 using System;
 using System.Linq;
 using UnityEngine;

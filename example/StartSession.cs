@@ -1,4 +1,4 @@
-// The session's part for the start jobs.
+// The session's part for the game's start.
 using System;
 using UnityEngine;
 

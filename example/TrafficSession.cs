@@ -1,4 +1,4 @@
-// The session's part for the traffic jobs: a race through traffic with the police on the road.
+// The session's part for the traffic: a race through traffic with the police on the road.
 using System;
 using System.Linq;
 using UnityEngine;
