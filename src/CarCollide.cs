@@ -107,8 +107,8 @@ public class CarCollide : MonoBehaviour {
 
 					// Emission follows squared relative speed, capped at 100; a relative speed of
 					// 30 gives 900 / 30 = 30 particles.
-					float fff = Mathf.Min(shockMagnitude / 30f, 100);
-					carvisual.sparksStayEffect.emissionRate = fff;
+					float emission = Mathf.Min(shockMagnitude / 30f, 100);
+					carvisual.sparksStayEffect.emissionRate = emission;
 				}
 			}
 		}
@@ -126,9 +126,9 @@ public class CarCollide : MonoBehaviour {
 
 			ContactPoint contact = collision.contacts[0];
 			
-			foreach(var cocont in collision.contacts)
+			foreach(var contactPoint in collision.contacts)
 			{
-				contact = cocont;
+				contact = contactPoint;
 				break;
 			}
 
@@ -137,31 +137,31 @@ public class CarCollide : MonoBehaviour {
 			
 			// Squared spin rate after the hit; above 40 the car is treated as spun out and the run
 			// ends.
-			float cmagnitude = rigidbody.angularVelocity.sqrMagnitude;
+			float spin = rigidbody.angularVelocity.sqrMagnitude;
 			
 			// Near 1 means both cars face the same way (rear-end), near -1 means head-on.
-			float ccArc = Vector3.Dot(collision.transform.forward, this.transform.forward);
+			float headingDot = Vector3.Dot(collision.transform.forward, this.transform.forward);
 			
-			var targetDir = lastRigidBodyVelocity.normalized;
-			var forward = rigidbody.velocity.normalized;
+			var lastDirection = lastRigidBodyVelocity.normalized;
+			var direction = rigidbody.velocity.normalized;
 			// Compares travel direction before and after the hit; 1 means unchanged, negative
 			// means the car was thrown backwards.
-			var dot = Vector3.Dot(targetDir, forward);
-			var dot2 = Vector3.Dot(this.transform.forward, contact.normal);
+			var dot = Vector3.Dot(lastDirection, direction);
+			var noseDot = Vector3.Dot(this.transform.forward, contact.normal);
 
 
-			if( cmagnitude  > 40) {
+			if( spin  > 40) {
 				if(dot > 0.9){
 				// On a heavy spin, or with the heading almost kept, the car takes on the other
 				// car's velocity before game over.
-				if(cmagnitude > 100 || dot > 0.97f)
+				if(spin > 100 || dot > 0.97f)
 					rigidbody.velocity = collision.rigidbody.velocity;
 				}
 
 				GamePlayManager.instance.GameOver();
 			}
 
-			else  if(ccArc > 0.8f && dot2 < - 0.85f){
+			else  if(headingDot > 0.8f && noseDot < - 0.85f){
 				GamePlayManager.instance.DecHealth(15);
 			}
 			
@@ -206,7 +206,7 @@ public class CarCollide : MonoBehaviour {
 			}
 
 			// Velocity reversed by more than 120 degrees is a total wreck, even with health left.
-			if(!isTotal && Vector3.Dot(targetDir,forward) < - 0.5f){
+			if(!isTotal && Vector3.Dot(lastDirection,direction) < - 0.5f){
 				isTotal = true;
 				GameAnalyticsEvents.ReportCollideTotal();
 				GamePlayManager.instance.GameOver();

@@ -71,8 +71,8 @@ public class CopCollide : MonoBehaviour {
 				if(contact.thisCollider == bodyCollider) {
 					carvisual.sparksStayEffect.transform.position = contact.point;
                     
-					float fff = Mathf.Min(shockMagnitude / 30f, 100);
-					carvisual.sparksStayEffect.emissionRate = fff;
+					float emission = Mathf.Min(shockMagnitude / 30f, 100);
+					carvisual.sparksStayEffect.emissionRate = emission;
 				}
 			}
 		}
@@ -96,16 +96,16 @@ public class CopCollide : MonoBehaviour {
 
 		if (collision.gameObject.layer == moblayer)
          {
-            float cmagnitude = rigidbody.angularVelocity.sqrMagnitude;
+            float spin = rigidbody.angularVelocity.sqrMagnitude;
 
-			float ccArc = Vector3.Dot(collision.transform.forward, this.transform.forward);
+			float headingDot = Vector3.Dot(collision.transform.forward, this.transform.forward);
 
-			var targetDir = lastRigidBodyVelocity.normalized;
-			var forward = rigidbody.velocity.normalized;
-			var dot = Vector3.Dot(targetDir, forward);
-			var dot2 = Vector3.Dot(this.transform.forward, collision.contacts[0].normal);
+			var lastDirection = lastRigidBodyVelocity.normalized;
+			var direction = rigidbody.velocity.normalized;
+			var dot = Vector3.Dot(lastDirection, direction);
+			var noseDot = Vector3.Dot(this.transform.forward, collision.contacts[0].normal);
 
-			if(ccArc > 0.8f && dot2 < - 0.85f){
+			if(headingDot > 0.8f && noseDot < - 0.85f){
 				isTotal = true;
 			}
 
@@ -115,7 +115,7 @@ public class CopCollide : MonoBehaviour {
 
 			// The threshold is 25, lower than the player car's 40, so cops are wrecked more
 			// easily.
-			if( cmagnitude  > 25) {
+			if( spin  > 25) {
 				isTotal = true;
 			}
 			
@@ -169,10 +169,10 @@ public class CopCollide : MonoBehaviour {
 		// Removes the on-screen pointer to the cop.
 		if (CopDirectionVFX.instance != null)
 		{
-			GameObject arr = CopDirectionVFX.instance.gameObject;
-			if (arr != null)
+			GameObject arrow = CopDirectionVFX.instance.gameObject;
+			if (arrow != null)
 			{
-				arr.SetActive(false);
+				arrow.SetActive(false);
 
 				
 			}

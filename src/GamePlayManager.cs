@@ -64,8 +64,8 @@ public class GamePlayManager : MonoBehaviour {
 		
 		
 		//выгружаем звук из лобби
-		string name = PlaylistController.Instances [0].CurrentPlaylistClip.name.ToLower ();
-		if (!name.Contains ("gameplay")) {
+		string clipName = PlaylistController.Instances [0].CurrentPlaylistClip.name.ToLower ();
+		if (!clipName.Contains ("gameplay")) {
 			PlaylistController.Instances [0].PlayNextSong ();
 		}
 	}
@@ -186,9 +186,9 @@ public class GamePlayManager : MonoBehaviour {
 		ActivateSloMo(false);
 		
 		// Removes every cop in the scene so the revived car is not hit again right away.
-		var coppolice = FindObjectsOfType(typeof(CopCollide)) as CopCollide[];
+		var cops = FindObjectsOfType(typeof(CopCollide)) as CopCollide[];
 		
-		foreach(var c in coppolice)
+		foreach(var c in cops)
 		{
 			c.Destruct(null);
 		}
@@ -248,14 +248,14 @@ public class GamePlayManager : MonoBehaviour {
 		}
 	}
 	
-	public void DecHealth(float val)
+	public void DecHealth(float damage)
 	{
 		// Once health reaches zero or below, further hits are ignored and the blood flash does not
 		// replay.
 		if(currentRace.Health <= 0)
 				return;
 		
-		currentRace.Health-=val;
+		currentRace.Health-=damage;
 		
 		if(bloodTextureTweener!=null)
 			bloodTextureTweener.Kill();
@@ -366,15 +366,15 @@ public class GamePlayManager : MonoBehaviour {
 		}
 	}
 	
-	void ActivateSloMo(bool val)
+	void ActivateSloMo(bool slowDown)
 	{
 		// Slowing down again while slowed does nothing; a return to normal speed always runs, since
 		// the slow-down's OnComplete clears sloMoActive with time still slowed.
-		if(val && sloMoActive)
+		if(slowDown && sloMoActive)
 			return;
 		sloMoActive=true;
 		
-		if(val)
+		if(slowDown)
 		{
 			
 			// Time drops to 0.6 and then eases toward 0 over 1.7 seconds; TimeScale(1) on the

@@ -21,7 +21,7 @@ public class GameScoresView : MonoBehaviour
 		race.HealthChangedEvent += RaceOnHealthChangedEvent;
 		race.DistanceChangedEvent += RaceOnDistanceChangedEvent;
 		race.PointsChangedEvent += RaceOnPointsChangedEvent;
-		race.TimeOnLaneChangedEvent += RaceTimeChangedEvent;
+		race.TimeOnLaneChangedEvent += RaceOnTimeOnLaneChangedEvent;
 		
 		// Fills the labels once at start so they are not blank before the first event arrives.
 		RaceOnPointsChangedEvent(race,0);
@@ -44,10 +44,10 @@ public class GameScoresView : MonoBehaviour
 		race.HealthChangedEvent -= RaceOnHealthChangedEvent;
 		race.DistanceChangedEvent -= RaceOnDistanceChangedEvent;
 		race.PointsChangedEvent -= RaceOnPointsChangedEvent;
-		race.TimeOnLaneChangedEvent -= RaceTimeChangedEvent;
+		race.TimeOnLaneChangedEvent -= RaceOnTimeOnLaneChangedEvent;
 	}
 
-	private void RaceTimeChangedEvent(Race arg1, int delta){
+	private void RaceOnTimeOnLaneChangedEvent(Race race, int delta){
 		GameAnalyticsEvents.ReportOnComingLane(delta);
 	}
 	private void RaceOnPointsChangedEvent(Race race, int delta)

@@ -22,7 +22,7 @@ public class Race {
     private int previousPoints;
     private RaceState status;
     public readonly CarBuyableItem car;
-    private ObscuredInt coins;
+    private ObscuredInt nearMissMoney;
     private ObscuredFloat health;
     private ObscuredInt reviveCount;
     private ObscuredFloat timeOnSpeed;
@@ -150,14 +150,14 @@ public class Race {
     }
 
     public ObscuredInt NearMissMoney {
-        get { return coins; }
+        get { return nearMissMoney; }
         set {
-            if (!CanBeChanged(coins, value)) {
+            if (!CanBeChanged(nearMissMoney, value)) {
                 return;
             }
             // Each coin change is also worth 5 points, so raising 10 to 19 adds 45 points.
-            int change = (int)value - coins;
-            coins = value;
+            int change = (int)value - nearMissMoney;
+            nearMissMoney = value;
             AddPoints(change * 5);
             if (NearMissMoneyChangedEvent != null)
                 NearMissMoneyChangedEvent(this, change);
@@ -258,9 +258,9 @@ public class Race {
     }
 
     public ReviveStatus Revive(ReviveReason reason) {
-        var status = CanRevive(reason);
-        if (status != ReviveStatus.Success) {
-            return status;
+        var reviveStatus = CanRevive(reason);
+        if (reviveStatus != ReviveStatus.Success) {
+            return reviveStatus;
         }
 
         if (reason == ReviveReason.Gold) {

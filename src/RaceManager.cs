@@ -92,29 +92,29 @@ public class RaceManager : SaveableClass {
     /// Each scene name that MapForResult gives has its own slot; any other name falls back to the
     /// WinterDay slot.
     /// </summary>
-    public BestStats BestResultForMap(string map) {
-        var mode = RaceMap.WinterDay;
-        switch (map) {
+    public BestStats BestResultForMap(string sceneName) {
+        var map = RaceMap.WinterDay;
+        switch (sceneName) {
             case "prototype_3_winter":
-                mode = RaceMap.WinterDay;
+                map = RaceMap.WinterDay;
                 break;
             case "prototype_3_winter_night":
-                mode = RaceMap.WinterNight;
+                map = RaceMap.WinterNight;
                 break;
             case "Desert_DAY":
-                mode = RaceMap.DesertDay;
+                map = RaceMap.DesertDay;
                 break;
             case "Desert_NIGHT":
-                mode = RaceMap.DesertNight;
+                map = RaceMap.DesertNight;
                 break;
             case "City_DAY":
-                mode = RaceMap.CityDay;
+                map = RaceMap.CityDay;
                 break;
             case "City_NIGHT":
-                mode = RaceMap.CityNight;
+                map = RaceMap.CityNight;
                 break;
         }
-        return bestStats[(int)mode];
+        return bestStats[(int)map];
     }
     static Dictionary<string, int> mn;
     /// <summary>

@@ -9,7 +9,7 @@ public class RaceMode : MonoBehaviour
     public UISlider distanceSlider;
     public CopStarsGuiManager copsManager;
     public TimeTrialTimer trialTimer;
-    private float elapsedTime;
+    private float timeLimit;
     private float kilometersNow;
     private PickRaceMode pickRace;
     private bool finished = false;
@@ -50,8 +50,7 @@ public class RaceMode : MonoBehaviour
             return;
         }
 
-        // elapsedTime holds the time limit given to the trial timer.
-        elapsedTime = race.time;
+        timeLimit = race.time;
 
         InitView();
 
@@ -78,7 +77,7 @@ public class RaceMode : MonoBehaviour
                     distanceGUI.color = failColor;
                     FinishRace();
                 };
-            trialTimer.SetTimeToDrive(elapsedTime);
+            trialTimer.SetTimeToDrive(timeLimit);
         }
     }
 
@@ -173,7 +172,7 @@ public class RaceMode : MonoBehaviour
     {
         get
         {
-            var raceManager = DataModel.RaceManager.CurrentRace;
+            var currentRace = DataModel.RaceManager.CurrentRace;
             PickRaceMode race = Race.pickRaceMode;
             int count = 0;
 
@@ -182,7 +181,7 @@ public class RaceMode : MonoBehaviour
             {
                 count = 1;
             }
-            else if (raceManager.Distance >= race.kilometers)
+            else if (currentRace.Distance >= race.kilometers)
             {
                 count++;
             }
@@ -190,7 +189,7 @@ public class RaceMode : MonoBehaviour
             
             // Example: distance reached in time gives 2, one done action makes 3, and the result
             // never exceeds 3.
-            if ( !failedTime && raceManager.Distance >= race.kilometers )
+            if ( !failedTime && currentRace.Distance >= race.kilometers )
             {
                 count ++;
             }

@@ -7,12 +7,12 @@ public class RestartLevelName : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        LoadLevelOnTBTap restart1 = GetComponent<LoadLevelOnTBTap>();
-        if (restart1 != null) 
-		    restart1.levelName = Application.loadedLevelName;
+        LoadLevelOnTBTap tapLoader = GetComponent<LoadLevelOnTBTap>();
+        if (tapLoader != null) 
+		    tapLoader.levelName = Application.loadedLevelName;
 
-        LoadLevelOnClick restart2 = GetComponent<LoadLevelOnClick>(); 
-	    if (restart2 != null) 
-		    restart2.levelName = Application.loadedLevelName;
+        LoadLevelOnClick clickLoader = GetComponent<LoadLevelOnClick>(); 
+	    if (clickLoader != null) 
+		    clickLoader.levelName = Application.loadedLevelName;
     }
 }

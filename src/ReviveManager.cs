@@ -60,8 +60,8 @@ public class ReviveManager : MonoBehaviour
 		{
 			Windows.GetLastWindow().Hide(0f);
 		}
-		Window w = Windows.Show(Windows.WindowType.FinishGame);
-		UIPanel panel = w.GetComponentInChildren<UIPanel>();
+		Window finishWindow = Windows.Show(Windows.WindowType.FinishGame);
+		UIPanel panel = finishWindow.GetComponentInChildren<UIPanel>();
 		
 		FadeOutGUI.instance.gameObject.SetActive (true);
 		FadeOutGUI.instance.FadeIn (0.3f);
@@ -80,8 +80,8 @@ public class ReviveManager : MonoBehaviour
 		if (SocialPlayer.IsLogined||!UserActionsManager.showLoginToGP)
 			return;
 		UserActionsManager.showLoginToGP = false;
-		int showLoginToSocial = PlayerPrefs.GetInt("loginToGP", 0);
-		if (showLoginToSocial == 0)
+		int neverShowLogin = PlayerPrefs.GetInt("loginToGP", 0);
+		if (neverShowLogin == 0)
 		{
 			Windows.Show(Windows.WindowType.LoginToSocialWindow);
 		}

@@ -23,10 +23,10 @@ public class RoadTileLoader : MonoBehaviour
 	void Update()
 	{
 		// Before the player's car is there, the road is laid from the loader's own place.
-		Vector3 player = LocalPlayer.instance.motor != null ? LocalPlayer.instance.motor.transform.position : transform.position;
+		Vector3 playerPosition = LocalPlayer.instance.motor != null ? LocalPlayer.instance.motor.transform.position : transform.position;
 
 		// One passed tile is kept under the car; older ones go.
-		while (tiles.Count > 1 && !IsAhead(tiles[1].endPoint, player))
+		while (tiles.Count > 1 && !IsAhead(tiles[1].endPoint, playerPosition))
 		{
 			Destroy(tiles[0].gameObject);
 			tiles.RemoveAt(0);
@@ -36,7 +36,7 @@ public class RoadTileLoader : MonoBehaviour
 		nextTile = null;
 		foreach (RoadTile tile in tiles)
 		{
-			if (IsAhead(tile.endPoint, player))
+			if (IsAhead(tile.endPoint, playerPosition))
 			{
 				if (nextTile == null)
 					nextTile = tile;
