@@ -24,8 +24,8 @@ public class AnimationAddExp : IAnimation
         }
 
         int stars = RaceMode.Stars;
-        int dayNumber = Race.pickRaceMode.difficultyStars;
-        var exp = DataModel.RaceParameters.ExpForMission(dayNumber, stars);
+        int difficultyStars = Race.pickRaceMode.difficultyStars;
+        var exp = DataModel.RaceParameters.ExpForMission(difficultyStars, stars);
 
         // Pursuit level 5 gives 0.5, and a base of 100 becomes 100 + 150 = 250. With cops off, 100
         // becomes 200.

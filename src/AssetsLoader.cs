@@ -51,14 +51,14 @@ public class AssetsLoader
 
 	private static void LoadObject<T>(string id, string fileName, Action<T> callback, string bundleName = null) where T : UnityEngine.Object
 	{
-		var component = LoadFromResource<T>(fileName);
-		if (component == null)
+		var asset = LoadFromResource<T>(fileName);
+		if (asset == null)
 		{
 			LoadObjFromFile(id, string.IsNullOrEmpty(bundleName) ? id : bundleName, callback);
 		}
 		else
 		{
-			callback.CallCallback(component);
+			callback.CallCallback(asset);
 		}
 	}
 	
@@ -99,9 +99,9 @@ public class AssetsLoader
 
 		AssetBundleManager.Load(url, bundle =>
 		{
-			var uiGO = bundle.Load(bundleName) as GameObject;
+			var prefab = bundle.Load(bundleName) as GameObject;
 			// The bundle asset must be a GameObject that carries T.
-			callback.CallCallback(uiGO.GetComponent<T>());
+			callback.CallCallback(prefab.GetComponent<T>());
 		}, 1);
 	}
 
@@ -109,8 +109,8 @@ public class AssetsLoader
 	{
 		// Takes the text after the first underscore, up to the next dot. For example,
 		// "car_red.unity3d" gives "red".
-		var tempStr = url.Substring(url.IndexOf("_", StringComparison.Ordinal) + 1);
-		return tempStr.Substring(0, tempStr.IndexOf('.'));
+		var afterUnderscore = url.Substring(url.IndexOf("_", StringComparison.Ordinal) + 1);
+		return afterUnderscore.Substring(0, afterUnderscore.IndexOf('.'));
 	}
 	
 	public static string GetFileName(string id, string directory)

@@ -73,16 +73,16 @@ public class ButtonHide : MonoBehaviour
         {
             return true;
         }
-        BuyableItem item1 = itemView.item.BuyableItem;
+        BuyableItem buyableItem = itemView.item.BuyableItem;
 
         // A car reverts the whole car. Any other item is reverted only on the current car.
-        if (item1.itemType == BuyableItemType.Car)
+        if (buyableItem.itemType == BuyableItemType.Car)
         {
             GarageCarController.Instance.RevertBack();
         }
         else
         {
-            GarageCarController.Instance.currentCar.Revert(item1);
+            GarageCarController.Instance.currentCar.Revert(buyableItem);
         }
 
         this.scrollView.Unload();

@@ -19,9 +19,9 @@ public class DownloadNewAssets : MonoBehaviour {
         GUIWaiter.Instance.ShowLoading();
         count = 0;
         int downloadsCount = assetsList.Count;
-        foreach (string s in assetsList)
+        foreach (string url in assetsList)
         {
-            GarageManager.Instance.DownloadAndAddNewItem(s, delegate
+            GarageManager.Instance.DownloadAndAddNewItem(url, delegate
                 {
                     if (++count == downloadsCount)
                     {

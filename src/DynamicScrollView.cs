@@ -49,9 +49,9 @@ public class DynamicScrollView : MonoBehaviour
 		int count = scrollDelegate.Count;
         for (int i = 0; i < count; i++)
         {
-            var obj = scrollDelegate.ObjectAtIndex(i);
-			if ( grid != null ) obj.SetParent( grid.gameObject );
-            currentItems.Add(obj);
+            var item = scrollDelegate.ObjectAtIndex(i);
+			if ( grid != null ) item.SetParent( grid.gameObject );
+            currentItems.Add(item);
         }
 
 	    if ( grid != null )

@@ -35,13 +35,13 @@ public class FinishWindowManager : MonoBehaviour
 	}
 
     /// <summary>
-    /// num is a zero-based index into stars. The shake ignores time scale, so it still plays when
+    /// starIndex counts from 0. The shake ignores time scale, so it still plays when
     /// time is paused.
     /// </summary>
-    public void SetStar (int num )
+    public void SetStar (int starIndex )
 	{
-		stars[num].spriteName = "Star";
-		Instantiate(StarVfx,stars[num].transform.position,Quaternion.identity);
+		stars[starIndex].spriteName = "Star";
+		Instantiate(StarVfx,stars[starIndex].transform.position,Quaternion.identity);
 		soundSource.Play();
 		iTween.ShakePosition(background.gameObject,iTween.Hash("x",0.03F,"y",0.03F,"time",0.2F, "ignoretimescale",true));
 	}

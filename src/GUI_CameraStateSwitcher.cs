@@ -186,12 +186,12 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 		// Near clip is 1 while zoomed in and 8 when zoomed out.
 		this.znearTweener = HOTween.To(cam.camera, this.timeToSwitch, new TweenParms().Prop("nearClipPlane", 1));
 
-        int number = 0;
+        int index = 0;
         foreach (Showable showable in GuiElements)
         {
             // Visibility is saved just before hiding, so PinchDown shows only elements that were
             // visible.
-            this.showableStates[number++] = showable.showed;
+            this.showableStates[index++] = showable.showed;
             showable.Hide();
         }
 		
@@ -214,11 +214,11 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 		this.znearTweener = HOTween.To(cam.camera, this.timeToSwitch, new TweenParms().Prop("nearClipPlane", 8));
 
 
-        int number = 0;
+        int index = 0;
         foreach (Showable showable in GuiElements)
         {
             // Elements hidden before zooming in stay hidden.
-            if (this.showableStates[number++])
+            if (this.showableStates[index++])
             {
                 showable.Show();
             }

@@ -44,14 +44,14 @@ public class GameFinishScrollDelegate : ScrollViewDelegate
     {
         this.UpdateView();
 
-        PickRaceMode race = Race.pickRaceMode;
-        if (race.starMission)
+        PickRaceMode pickRaceMode = Race.pickRaceMode;
+        if (pickRaceMode.starMission)
         {
             this.restartGO.SetActive(false);
 
             if (RaceMode.Stars > 0)
             {
-                MissionManager.Instance.IncreaseMission(race);
+                MissionManager.Instance.IncreaseMission(pickRaceMode);
             }
         }
     }
@@ -70,7 +70,7 @@ public class GameFinishScrollDelegate : ScrollViewDelegate
 	{
         Race race = DataModel.RaceManager.CurrentRace;
 
-        float xErp = race.car.CarBonus;
+        float carBonus = race.car.CarBonus;
 
         // Five fixed rows come first, then pursuit when cops are enabled. Extra gold and extra
         // points always come last, so Count is 7 or 8.
@@ -80,7 +80,7 @@ public class GameFinishScrollDelegate : ScrollViewDelegate
             new ItemProperty(Localization.Get("TimeSpeedStatisticsKey"), race.TimeOnSpeed.ToString("F2"), race.TimeOnSpeedMoney.ToString()),
             new ItemProperty(Localization.Get("OncomingLaneStatKey"), race.TimeOnLane.ToString("F2"), race.TimeOnLaneMoney.ToString()),
             new ItemProperty(Localization.Get("NearmissStatKey"), race.nearMissCombos.ToString(), race.NearMissMoney.ToString()),
-            new ItemProperty(Localization.Get("PrestigeStatKey"), xErp.PlusPercent(), null),
+            new ItemProperty(Localization.Get("PrestigeStatKey"), carBonus.PlusPercent(), null),
 		};
 
         if (Race.pickRaceMode.copsEnabled)

@@ -100,12 +100,12 @@ public class HTTPClient
     public static void Assets(Loom.WWWCallback callback)
     {
         string platform = Application.platform.ToString();
-        platform = "{\"and\":[\"" + platform + "\"]}";
-        Debug.Log(platform);
+        string filter = "{\"and\":[\"" + platform + "\"]}";
+        Debug.Log(filter);
 
         string uid = DataModel.PlayerInfo.UID;
         var dict = new Dictionary<string, string>();
-        dict.Add("filter", platform);
+        dict.Add("filter", filter);
         GetToken(uid, (token) => TokenCallback(uid, token, ServerUrl + "/api/assets", callback, dict));
     }
 

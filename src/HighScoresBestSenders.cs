@@ -6,19 +6,19 @@ public class HighScoresBestSenders : MonoBehaviour
     void Start()
     {
         bool mustSave = false;
-        List<BestStats> list = DataModel.RaceManager.bestStats;
+        List<BestStats> bestStats = DataModel.RaceManager.bestStats;
         string userInformation = DataModel.PersonalizationManager.UserInformation;
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < bestStats.Count; i++)
         {
-            BestStats stat = list[i];
+            BestStats stat = bestStats[i];
             if (stat.saved)
             {
                 continue;
             }
 
-            string req = RaceManager.MapForResult(i);
+            string raceId = RaceManager.MapForResult(i);
             float highScore = stat.points;
-            GameServerClient.PushHighscore(req, (int) highScore, userInformation, (result) =>
+            GameServerClient.PushHighscore(raceId, (int) highScore, userInformation, (result) =>
             {
                 stat.saved = result;
                 DataModel.RaceManager.SaveLocal ();

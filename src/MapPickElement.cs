@@ -31,12 +31,12 @@ public class MapPickElement : MonoBehaviour
             // The non-animated path starts the clips and jumps to their end; the description stops
             // 0.05 s before the end.
             meSprite.animation.Play("pickUp");
-            var anim = meSprite.animation["pickUp"];
-            anim.time = anim.length;
+            var pickUpState = meSprite.animation["pickUp"];
+            pickUpState.time = pickUpState.length;
             
             ContainerWidget.animation.Play("pickDescDown");
-            var anim1 = ContainerWidget.animation["pickDescDown"];
-            anim1.time = anim1.length - 0.05f;
+            var descDownState = ContainerWidget.animation["pickDescDown"];
+            descDownState.time = descDownState.length - 0.05f;
         }
     }
 

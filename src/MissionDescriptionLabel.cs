@@ -21,16 +21,16 @@ public class MissionDescriptionLabel : MonoBehaviour
             return;
         }
 
-        List<UserAction> coms = pickRaceMode.userAction;
+        List<UserAction> actions = pickRaceMode.userAction;
         for (int i = 0; i < missions.Length; i++)
         {
-            if (coms.Count <= i)
+            if (actions.Count <= i)
             {
                 missions[i].SetActive(false);
             } else {
-                missions[i].label.text = Localization.Get("MissionStatKey") + coms[i].DescriptionDesc;
+                missions[i].label.text = Localization.Get("MissionStatKey") + actions[i].DescriptionDesc;
                 // The check mark shows only when the requirement is done.
-                missions[i].mark.SetActive (coms [i].Status == UserActionStatus.Done);
+                missions[i].mark.SetActive (actions [i].Status == UserActionStatus.Done);
                 missions[i].SetActive(true);
             }
         }

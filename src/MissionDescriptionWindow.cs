@@ -32,13 +32,13 @@ public class MissionDescriptionWindow : MonoBehaviour
 		if ((race.missionType & Constants.MissionType.Time) > 0)
 		{
             //minutes
-            int temp = (int)race.time;
+            int totalSeconds = (int)race.time;
             // Seconds are cut off to whole numbers before formatting, so 125.7 shows as "2:05".
-            int minutes = temp / 60;
-            int seconds = temp % 60;
-            string timer = minutes + ":" + seconds.ToString("##00").Trim();
+            int minutes = totalSeconds / 60;
+            int seconds = totalSeconds % 60;
+            string timeText = minutes + ":" + seconds.ToString("##00").Trim();
 
-            timeLabel.text = string.Format(Localization.Get("TimeStatKey"), timer);   
+            timeLabel.text = string.Format(Localization.Get("TimeStatKey"), timeText);   
 		} else {
             timeLabel.gameObject.SetActive(false);
 		}

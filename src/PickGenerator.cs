@@ -88,9 +88,9 @@ public class PickGenerator : MonoBehaviour
     {
         // The search starts at a random point and walks forward. pointsCloud must not be empty, or
         // the fallback index throws.
-        int now = UnityEngine.Random.Range(0, pointsCloud.Length);
+        int start = UnityEngine.Random.Range(0, pointsCloud.Length);
         tries = 0;
-        Transform point = getPoint(now);
+        Transform point = getPoint(start);
         var pos = point.position;
 
         var pickGo = pool.Spawn(prefab).gameObject;
@@ -137,7 +137,7 @@ public class PickGenerator : MonoBehaviour
     /// </summary>
     private Transform getPoint(int index)
     {
-        if (!passt(index))
+        if (!isFree(index))
         {
             tries++;
             if (tries > pointsCloud.Length)
@@ -156,7 +156,7 @@ public class PickGenerator : MonoBehaviour
     /// a width by height box around any used point. For example, with width .8, a used x of 1
     /// blocks x between 0.2 and 1.8.
     /// </summary>
-    private bool passt(int index)
+    private bool isFree(int index)
     {
         bool otherIn = false;
         if (index > pointsCloud.Length - 1)

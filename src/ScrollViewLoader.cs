@@ -38,7 +38,7 @@ public class ScrollViewLoader : MonoBehaviour {
             DataModel.PlayerInfo.MoneyChanged -= UpdateNewItems;
     }
 
-    private void UpdateNewItems(PlayerInfo obj) {
+    private void UpdateNewItems(PlayerInfo playerInfo) {
         foreach (var item in currentItems) {
             item.UpdateNewIcons();
         }
@@ -96,7 +96,7 @@ public class ScrollViewLoader : MonoBehaviour {
     /// <summary>
     /// Returns the index of go in currentItems, or -1 when it is absent.
     /// </summary>
-    private int GetObjectByIndex(GameObject go) {
+    private int IndexOfObject(GameObject go) {
         for (int i = 0; i < currentItems.Count; i++) {
             if (currentItems[i].gameObject == go) return i;
         }
@@ -112,7 +112,7 @@ public class ScrollViewLoader : MonoBehaviour {
     }
 
     public void MoveNext(bool forward) {
-        int centerIndex = GetObjectByIndex(gridRoot.centeredObject);
+        int centerIndex = IndexOfObject(gridRoot.centeredObject);
         if (centerIndex == -1) return;
         if (forward) {
             centerIndex = (centerIndex + 1) % currentItems.Count;

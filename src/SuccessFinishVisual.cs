@@ -9,9 +9,9 @@ public class SuccessFinishVisual : IAnimation
     public GameObject flagObject;
     public FinishWindowManager finishManager;
 
-    private bool go;
+    private bool started;
     private float timer;
-    private int attempts;
+    private int starsShown;
 
     private bool calledFinish;
 
@@ -20,7 +20,7 @@ public class SuccessFinishVisual : IAnimation
     public override event Action<IAnimation> AnimationFinished;
 
     /// <summary>
-    /// The timer resets but attempts does not, so stars already set are not set again.
+    /// The timer resets but starsShown does not, so stars already set are not set again.
     /// </summary>
     public void Activate(int starsCount)
     {
@@ -47,12 +47,12 @@ public class SuccessFinishVisual : IAnimation
             this.Activate(stars);
         }
 
-        this.go = true;
+        this.started = true;
     }
 
 	void Update ()
 	{
-        if (!this.go)
+        if (!this.started)
         {
             return;
         }
@@ -60,13 +60,13 @@ public class SuccessFinishVisual : IAnimation
 		timer += Time.unscaledDeltaTime;
 
 		// One star per second of unscaled time, so 3 stars finish after about 3 s.
-		if(attempts < starsEarned)
+		if(starsShown < starsEarned)
 		{
 			if(timer >= 1)
 			{
-				finishManager.SetStar(attempts);
+				finishManager.SetStar(starsShown);
 				timer = 0;
-				attempts++;
+				starsShown++;
 			}
         }
         else if (!this.calledFinish)

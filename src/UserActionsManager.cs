@@ -10,7 +10,7 @@ public class UserActionsManager : SaveableMonobehaviour
 {
     public static IUserActionChecker oneRaceMaxChecker = new UserActionCheckerOneRace();
 
-    public static IUserActionChecker sumRaceMaxChecker = new UserActionCheckerSum();
+    public static IUserActionChecker sumChecker = new UserActionCheckerSum();
 
     public static IUserActionChecker oneRaceSumChecker = new UserActionCheckerSumOneRace();
 
@@ -38,11 +38,11 @@ public class UserActionsManager : SaveableMonobehaviour
     /// Achievements are then reported, marked for saving and shown. Day mission actions only show a
     /// window.
     /// </summary>
-    public void RegisterEvent(UserActionCategory action, int count)
+    public void RegisterEvent(UserActionCategory category, int count)
     {
         foreach (UserAction userAction in this.userActions)
         {
-            if (this.UpdateProgress(userAction, action, count))
+            if (this.UpdateProgress(userAction, category, count))
             {
                 GameAnalyticsEvents.ReportAchievement(userAction);
                 
@@ -62,7 +62,7 @@ public class UserActionsManager : SaveableMonobehaviour
             List<UserAction> dayMission = Race.pickRaceMode.userAction;
             foreach (UserAction userAction in dayMission)
             {
-                if (this.UpdateProgress(userAction, action, count))
+                if (this.UpdateProgress(userAction, category, count))
                 {
                     ShowAchievementWindow("MissionCompletedKey", userAction.DescriptionDesc);
                 }
@@ -120,7 +120,7 @@ public class UserActionsManager : SaveableMonobehaviour
             case UserActionCheckerType.OneRaceMax:
                 return oneRaceMaxChecker;
             case UserActionCheckerType.Sum:
-                return sumRaceMaxChecker;
+                return sumChecker;
             case UserActionCheckerType.SumOneRace:
                 return oneRaceSumChecker;
             default:
