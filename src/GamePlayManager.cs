@@ -330,8 +330,8 @@ public class GamePlayManager : MonoBehaviour {
 				if(timer>0.2f)
 				{
 					blinker=!blinker;
-					Camera.main.cullingMask &= ~(1 << (int)(LayerMask.NameToLayer("Lightable")));
-					Camera.main.cullingMask &= ~(1 << (int)(LayerMask.NameToLayer("VfxLayer")));
+					Camera.main.cullingMask &= ~(1 << LayerMask.NameToLayer("Lightable"));
+					Camera.main.cullingMask &= ~(1 << LayerMask.NameToLayer("VfxLayer"));
 					timer=0;
 				}
 			}
@@ -340,8 +340,8 @@ public class GamePlayManager : MonoBehaviour {
 				if(timer>0.1f)
 				{
 					blinker=!blinker;
-					Camera.main.cullingMask |= 1 << (int)(LayerMask.NameToLayer("Lightable"));
-					Camera.main.cullingMask |= 1 << (int)(LayerMask.NameToLayer("VfxLayer"));
+					Camera.main.cullingMask |= 1 << LayerMask.NameToLayer("Lightable");
+					Camera.main.cullingMask |= 1 << LayerMask.NameToLayer("VfxLayer");
 					timer=0;
 				}
 			}
@@ -360,8 +360,8 @@ public class GamePlayManager : MonoBehaviour {
 				
 				carLod.GetComponent<CarVisuals>().ignoredColliders[0].gameObject.layer=LayerMask.NameToLayer("PlayerBody");
 				
-				Camera.main.cullingMask |= 1 << (int)(LayerMask.NameToLayer("Lightable"));
-				Camera.main.cullingMask |= 1 << (int)(LayerMask.NameToLayer("VfxLayer"));
+				Camera.main.cullingMask |= 1 << LayerMask.NameToLayer("Lightable");
+				Camera.main.cullingMask |= 1 << LayerMask.NameToLayer("VfxLayer");
 			}
 		}
 	}

@@ -37,7 +37,7 @@ public class MissionAdditionalAction
 		}
 
 		if(multiplyByDistance)
-			result = (int)((float)result * pickRace.kilometers);
+			result = (int)(result * pickRace.kilometers);
 
         // A clone is returned so the shared template keeps its own requirement.
         UserAction resultAction = userAction.Clone();

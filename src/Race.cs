@@ -72,7 +72,7 @@ public class Race {
     }
 
     public ObscuredInt TimeOnSpeedMoney {
-        get { return (ObscuredInt)(int)(TimeOnSpeed * 15f); }
+        get { return (int)(TimeOnSpeed * 15f); }
     }
 
     public float TimeOnSpeed {
@@ -88,7 +88,7 @@ public class Race {
     }
 
     public ObscuredInt DistanceMoney {
-        get { return (ObscuredInt)(int)((float)Distance * 10f); }
+        get { return (int)((float)Distance * 10f); }
     }
 
     public ObscuredFloat Distance {
@@ -132,7 +132,7 @@ public class Race {
     }
 
     public ObscuredInt TimeOnLaneMoney {
-        get { return (ObscuredInt)(int)(TimeOnLane * 25f); }
+        get { return (int)(TimeOnLane * 25f); }
     }
 
     public float Health {
@@ -192,11 +192,11 @@ public class Race {
     /// otherwise, e.g. level 5 adds half.
     /// </summary>
     public ObscuredInt PursuitGold {
-        get { return (ObscuredInt)(int)((DistanceMoney + TimeOnSpeedMoney + NearMissMoney + TimeOnLaneMoney)*raceCombos.goldBonus*(pickRaceMode.copsEnabled ? ((float)pickRaceMode.pursuitLevel )/10 : 0)); }
+        get { return (int)((DistanceMoney + TimeOnSpeedMoney + NearMissMoney + TimeOnLaneMoney)*raceCombos.goldBonus*(pickRaceMode.copsEnabled ? ((float)pickRaceMode.pursuitLevel )/10 : 0)); }
     }
 
     public ObscuredInt Gold {
-        get { return (ObscuredInt)(int)((DistanceMoney + TimeOnSpeedMoney + NearMissMoney + TimeOnLaneMoney) * raceCombos.goldBonus)+PursuitGold; }
+        get { return (int)((DistanceMoney + TimeOnSpeedMoney + NearMissMoney + TimeOnLaneMoney) * raceCombos.goldBonus)+PursuitGold; }
     }
 
     /// <summary>
@@ -239,7 +239,7 @@ public class Race {
     /// </summary>
     public ObscuredInt ReviveCost {
         get {
-            return (ObscuredInt)(500 * (4 - reviveCount));
+            return 500 * (4 - reviveCount);
         }
     }
 

@@ -70,7 +70,7 @@ public class RaceManager : SaveableClass {
         if (updated) {
             // The raw points are pushed, while the record compares points with bonus. saved goes
             // true only when the server call reports success, and is saved then.
-            GameServerClient.PushHighscore(CurrentRace.Id, (ObscuredInt)(int)(float)CurrentRace.Points, DataModel.PersonalizationManager.UserInformation, result => {
+            GameServerClient.PushHighscore(CurrentRace.Id, (int)(float)CurrentRace.Points, DataModel.PersonalizationManager.UserInformation, result => {
                 best.saved = result;
                 SaveLocal();
             });
