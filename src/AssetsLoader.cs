@@ -64,9 +64,7 @@ public class AssetsLoader
 	
 	private static T LoadFromResource<T>(string fileName) where T : UnityEngine.Object
 	{
-		var resource = Resources.Load<T>(fileName);
-		
-		return resource;
+		return Resources.Load<T>(fileName);
 	}
 
 	private static void LoadObjFromFile<T>(string id, string bundleName, Action<T> callback) where T : UnityEngine.Object

@@ -52,8 +52,7 @@ public class CarCollideJoint : MonoBehaviour {
         
         if (other != null && mc!=null)
         {
-            Vector3 fvect = mc.transform.forward * mc.m_speed;
-            rigidbody.velocity = fvect;
+            rigidbody.velocity = mc.transform.forward * mc.m_speed;
         }
 
         // Without a MobCar only the joint goes. Any behaviour other than CCnone hands the car over
@@ -65,8 +64,7 @@ public class CarCollideJoint : MonoBehaviour {
 
             CarControl cc = mc.GetComponent<CarControl>();
             cc.Init();
-          Vector3 fvect = mc.transform.forward * mc.m_speed;
-            rigidbody.velocity = fvect;
+            rigidbody.velocity = mc.transform.forward * mc.m_speed;
 
             
             TrafficGenerator.instance.UnregisterMob(mc);

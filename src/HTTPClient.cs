@@ -172,9 +172,7 @@ public class HTTPClient
 
     static void GetTokenHelper(string uid, Loom.WWWCallback callback)
     {
-        Dictionary<string, string> dict = null;
-
-            dict = new Dictionary<string, string>() {{"uid", uid}};
+        var dict = new Dictionary<string, string>() {{"uid", uid}};
 
         Loom.Download(ServerUrl + "/api/token", dict, callback);
     }

@@ -121,8 +121,7 @@ public class RaceManager : SaveableClass {
     /// Turns an enum index into a scene name. An unknown value gives "UnknownMap".
     /// </summary>
     public static string MapForResult(int map) {
-        RaceMap mapEnum = (RaceMap)map;
-        return MapForResult(mapEnum);
+        return MapForResult((RaceMap)map);
     }
     public static string MapForResult(RaceMap map) {
         switch (map) {

@@ -61,8 +61,7 @@ public class RaceMode : MonoBehaviour
             UpdateDistanceView();
         }
 
-        var uas = race.userAction;
-        foreach (var action in uas)
+        foreach (var action in race.userAction)
         {
             action.StatusChangedEvent += CheckFinished;
         }
