@@ -116,7 +116,6 @@ public class RaceManager : SaveableClass {
         }
         return bestStats[(int)map];
     }
-    static Dictionary<string, int> mn;
     /// <summary>
     /// Turns an enum index into a scene name. An unknown value gives "UnknownMap".
     /// </summary>
