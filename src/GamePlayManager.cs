@@ -394,7 +394,7 @@ public class GamePlayManager : MonoBehaviour {
 			// Returns to normal speed over 0.7 seconds, and completeTween stops the Update copy
 			// afterwards.
 			HOTween.To(this,0.7f,new TweenParms().Prop("_timeScale",1)
-			           .TimeScale(1).TimeScale(1).OnComplete(completeTween));
+			           .TimeScale(1).OnComplete(completeTween));
 		}
 	}
 	void completeTween()
