@@ -165,7 +165,7 @@ public class CarCollide : MonoBehaviour {
 				GamePlayManager.instance.DecHealth(15);
 			}
 			
-			else if (Vector3.Dot(collision.transform.forward, this.transform.forward) < -0.8f && Vector3.Dot(this.transform.forward, contact.normal) < -0.85f)
+			else if (headingDot < -0.8f && noseDot < -0.85f)
             {
                 GamePlayManager.instance.DecHealth(10);
 
@@ -206,7 +206,7 @@ public class CarCollide : MonoBehaviour {
 			}
 
 			// Velocity reversed by more than 120 degrees is a total wreck, even with health left.
-			if(!isTotal && Vector3.Dot(lastDirection,direction) < - 0.5f){
+			if(!isTotal && dot < - 0.5f){
 				isTotal = true;
 				GameAnalyticsEvents.ReportCollideTotal();
 				GamePlayManager.instance.GameOver();
